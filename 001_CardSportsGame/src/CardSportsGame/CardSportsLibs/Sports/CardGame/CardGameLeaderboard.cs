@@ -1,0 +1,30 @@
+using System;
+
+namespace Domain.CardGame
+{
+    [Serializable]
+    public class CardGameLeaderboard
+    {
+        private int mId;
+        private int mCardLeaderboardTypeId;
+        private int mCardGameTypeId;
+        private string mName;
+        private string mAdvertiserId;
+        private string mAdvertiserName;
+        private string mAdvertisementURL;
+
+        public CardGameLeaderboard() : base()
+        {
+            AdvertisementURL = "";
+            AdvertiserId = "";
+            AdvertiserName = "";
+        }
+
+        public virtual int Id { get { return mId; } }
+        public virtual int CardLeaderboardTypeId { get { return mCardLeaderboardTypeId; } }
+        public virtual int CardGameTypeId { get { return mCardGameTypeId; } }
+        public virtual string AdvertiserId { set { mAdvertiserId = value; } }
+        public virtual string AdvertiserName { set { mAdvertiserName = value; } }
+        public virtual string AdvertisementURL { set { mAdvertisementURL = value ; } }
+    }
+}

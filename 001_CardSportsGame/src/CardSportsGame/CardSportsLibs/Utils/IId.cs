@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public interface IId
+    {
+        int Id { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public interface IStringId
+    {
+        string Id { get; set; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Domain
+{
+    public delegate void ObjectDelegate(object obj);
+}

@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public interface IWWW
+    {
+        void GetData(GameState gs, string uri, ClientStringCallback callback);
+    }
+}

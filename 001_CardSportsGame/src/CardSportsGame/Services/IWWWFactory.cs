@@ -1,0 +1,7 @@
+namespace Domain
+{
+    public interface IWWWFactory
+    {
+        IWWW GetWWW();
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using Services;
+using Domain;
+
+public class PrizesButtonHandler : BaseBehaviour
+{
+	public void OnClick()
+	{
+		if (gs.fact == null || gs.data == null) {
+			return;
+		}
+		IScreenService ss = gs.fact.GetInstance<IScreenService>();
+		ss.ShowScreen(gs, "LeaveApp", false, gs.data.GetSetting("PrizesPage"));
+	}
+}

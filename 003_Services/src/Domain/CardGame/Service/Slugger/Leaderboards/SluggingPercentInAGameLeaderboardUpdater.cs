@@ -1,0 +1,138 @@
+using System;
+using Common;
+using Domain;
+using Domain.CardGame;
+
+namespace Services.Slugger.Leaderboards
+{
+	public class SluggingPercentInAGameLeaderboardUpdater : ILeaderboardUpdater
+	{
+		public SluggingPercentInAGameLeaderboardUpdater()
+		{
+		}
+
+		#region ILeaderboardUpdater Members
+
+		public int GetLeaderboardTypeId()
+		{
+			return 16;
+		}
+
+		public void UpdateLeaderboard(GameState gs, SportsCardGame game, CardGameData data, ICardGameService igs, CardGameLeaderboardType lt, UserLeaderboard ul)
+		{
+			ul.GamesPlayed ++;
+
+			SluggingTotalCalculator stc = new SluggingTotalCalculator();
+			int myCalcVal = stc.GetSluggingTotal(gs, game, igs);
+			
+			int totalAB = igs.GetCount(gs, game, "AtBats");
+			if (totalAB < 1)
+				return;
+
+			double myPerfScore = 1.0 * myCalcVal / totalAB;
+
+			if (myPerfScore > ul.Score)
+			{
+				ul.Val1 = myCalcVal;
+				ul.Val2 = totalAB;
+				ul.Score = myPerfScore;
+			}
+		}
+
+		#endregion
+	}
+
+	public class SluggingPercentInASeasonLeaderboardUpdater : ILeaderboardUpdater
+	{
+		public SluggingPercentInASeasonLeaderboardUpdater()
+		{
+		}
+
+		#region ILeaderboardUpdater Members
+
+		public int GetLeaderboardTypeId()
+		{
+			return 17;
+		}
+
+		public void UpdateLeaderboard(GameState gs, SportsCardGame game, CardGameData data, ICardGameService igs, CardGameLeaderboardType lt, UserLeaderboard ul)
+		{
+			ul.GamesPlayed ++;
+
+			SluggingTotalCalculator stc = new SluggingTotalCalculator();
+			int myCalcVal = stc.GetSluggingTotal(gs, game, igs);
+
+			int totalAB = igs.GetCount(gs, game, "AtBats");
+
+			ul.Val1 += myCalcVal;
+			ul.Val2 += totalAB;
+
+			if (ul.Val2 < 1)
+				return;
+
+			double myPerfScore = 1.0 * ul.Val1 / ul.Val2;
+			ul.Score = myPerfScore;
+		}
+
+		#endregion
+	}
+
+	public class SluggingPercentLifetimeLeaderboardUpdater : ILeaderboardUpdater
+	{
+		public SluggingPercentLifetimeLeaderboardUpdater()
+		{
+		}
+
+		#region ILeaderboardUpdater Members
+
+		public int GetLeaderboardTypeId()
+		{
+			return 18;
+		}
+
+		public void UpdateLeaderboard(GameState gs, SportsCardGame game, CardGameData data, ICardGameService igs, CardGameLeaderboardType lt, UserLeaderboard ul)
+		{
+			ul.GamesPlayed ++;
+
+			SluggingTotalCalculator stc = new SluggingTotalCalculator();
+			int myCalcVal = stc.GetSluggingTotal(gs, game, igs);
+
+			int totalAB = igs.GetCount(gs, game, "AtBats");
+
+			ul.Val1 += myCalcVal;
+			ul.Val2 += totalAB;
+
+			if (ul.Val2 < 1)
+				return;
+
+			double myPerfScore = 1.0 * ul.Val1 / ul.Val2;
+			ul.Score = myPerfScore;
+		}
+
+		#endregion
+	}
+
+	public class SluggingTotalCalculator
+	{
+		public SluggingTotalCalculator()
+		{
+			
+		}
+
+		public int GetSluggingTotal(GameState gs, SportsCardGame game, ICardGameService igs)
+		{
+			if (gs == null || game == null || igs == null)
+				return 0;
+
+			int singles = igs.GetCount(gs, game, "BaseHit");
+			int doubles = igs.GetCount(gs, game, "Double");
+			int triples = igs.GetCount(gs, game, "Triple");
+			int homers = igs.GetCount(gs, game, "HomeRun");
+
+			int tot = singles + doubles*2 + triples*3 + homers*4;
+
+			return tot;
+		}
+
+	}
+}

@@ -1,0 +1,9 @@
+using Common;
+using Domain;
+
+namespace Services {
+	public class ChallengeService { 
+		public ChallengeService () {
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using Domain;
+using Domain.CardGame;
+using System.Linq;
+
+namespace Services.Slugger.Stats
+{
+	public class SluggerTriplesCounter : IStatCounter
+	{
+		public SluggerTriplesCounter()
+		{
+		}
+		
+		public string GetStatName()
+		{
+			return ("Triple");
+		}
+		
+		public int GetCount(GameState gs, SportsCardGame game, CardGameData data, ICardGameService igs)
+		{
+			// get info from Card.StatusAfterCard
+			return igs.GetResultCount(gs, game, GetStatName());
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using Domain.CardGame;
+using Common;
+
+namespace Services.CardGame {
+	public class ClientCardGameRepository : ICardGameRepository {
+        public ClientCardGameRepository () { 
+		}
+    }
+}

@@ -1,0 +1,9 @@
+using Domain;
+
+namespace Services {
+    public class ClientLogService : ILogService {
+
+        public ClientLogService(IRepositoryFactory repoFactIn) {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Domain;
+ 
+
+namespace Services
+{
+	public class GameStateService
+	{
+		public GameStateService ()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Services
+{
+	public class MockNetworkService : Domain.INetworkService
+	{
+		public MockNetworkService ()
+		{
+		}
+	}
+}

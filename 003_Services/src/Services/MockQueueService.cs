@@ -1,0 +1,9 @@
+namespace Services
+{
+	public class MockQueueService : Domain.IQueueService
+	{
+		public MockQueueService ()
+		{
+		}
+	}
+}

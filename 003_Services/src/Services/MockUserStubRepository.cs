@@ -1,0 +1,9 @@
+namespace Services
+{
+	public class MockUserStubRepository : Domain.IUserStubRepository
+	{
+		public MockUserStubRepository ()
+		{
+		}
+	}
+}
