@@ -20,9 +20,9 @@ namespace Domain.CardGame
             AdvertiserName = "";
         }
 
-        public virtual int Id { get { return mId; } }
-        public virtual int CardLeaderboardTypeId { get { return mCardLeaderboardTypeId; } }
-        public virtual int CardGameTypeId { get { return mCardGameTypeId; } }
+        public virtual int Id { get { return mId; } set { mId = value; } }
+        public virtual int CardLeaderboardTypeId { get { return mCardLeaderboardTypeId; } set { mCardLeaderboardTypeId = value; } }
+        public virtual int CardGameTypeId { get { return mCardGameTypeId; } set { mCardGameTypeId = value; } }
         public virtual string AdvertiserId { set { mAdvertiserId = value; } }
         public virtual string AdvertiserName { set { mAdvertiserName = value; } }
         public virtual string AdvertisementURL { set { mAdvertisementURL = value ; } }

@@ -14,12 +14,12 @@ namespace Domain.CardGame
         {
         }
 
-        public virtual int Id { get { return mId; } }
+        public virtual int Id { get { return mId; } set { mId = value; } }
 
-        public virtual string Name { get { return mName; } }
+        public virtual string Name { get { return mName; } set { mName = value; } }
 
-        public virtual bool IsSeasonal { get { return mIsSeasonal; } }
+        public virtual bool IsSeasonal { get { return mIsSeasonal; } set { mIsSeasonal = value; } }
 
-        public virtual bool IsPerGameType { get { return mIsPerGameType; } }
+        public virtual bool IsPerGameType { get { return mIsPerGameType; } set { mIsPerGameType = value; } }
     }
 }

@@ -17,12 +17,12 @@ namespace Domain.CardGame
         {
         }
 
-        public virtual int Id { get { return mId; } }
-        public virtual string Name { get { return mName; } }
-        public virtual string ShortName { get { return mShortName; } }
-        public virtual int MinSeconds { get { return mMinSeconds; } }
-        public virtual int MaxSeconds { get { return mMaxSeconds; } }
-        public virtual int ScoreForOneSecondTimeReduction { get { return mScoreForOneSecondTimeReduction; } }
-        public virtual int GameInnings { get { return mGameInnings; } }
+        public virtual int Id { get { return mId; } set { mId = value; } }
+        public virtual string Name { get { return mName; } set { mName = value; } }
+        public virtual string ShortName { get { return mShortName; } set { mShortName = value; } }
+        public virtual int MinSeconds { get { return mMinSeconds; } set { mMinSeconds = value; } }
+        public virtual int MaxSeconds { get { return mMaxSeconds; } set { mMaxSeconds = value; } }
+        public virtual int ScoreForOneSecondTimeReduction { get { return mScoreForOneSecondTimeReduction; } set { mScoreForOneSecondTimeReduction = value; } }
+        public virtual int GameInnings { get { return mGameInnings; } set { mGameInnings = value; } }
     }
 }

@@ -20,11 +20,13 @@ namespace Domain.CardGame
         public int CorrectAnswerId
         {
             get { return mCorrectAnswerId; }
+            set { mCorrectAnswerId = value; }
         }
 
         public string Category
         {
             get { return mCategory; }
+            set { mCategory = value; }
         }
 
         /// <summary>

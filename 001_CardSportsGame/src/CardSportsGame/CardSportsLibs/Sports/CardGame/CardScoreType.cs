@@ -20,11 +20,13 @@ namespace Domain.CardGame
         public virtual int Id
         {
             get { return mId; }
+            set { mId = value; }
         }
 
         public virtual int Points
         {
             get { return mPoints; }
+            set { mPoints = value; }
         }
     }
 }

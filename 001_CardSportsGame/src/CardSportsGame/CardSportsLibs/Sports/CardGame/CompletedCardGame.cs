@@ -19,7 +19,7 @@ namespace Domain.CardGame
         {
         }
 
-        public virtual string Id { set { mId = value; } }
+        public virtual string Id { get { return mId; } set { mId = value; } }
         public virtual int GameTypeId { get; set; }
         public virtual string UserId { set { mUserId = value; } }
         public virtual int Points { get; set; }

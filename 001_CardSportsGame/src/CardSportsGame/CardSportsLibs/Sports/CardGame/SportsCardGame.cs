@@ -21,9 +21,9 @@ namespace Domain.CardGame
             Cards = new List<Card>();
         }
 
-        public string Id { get{ return mId; } }
-        public string UserId { get { return mUserId; } }
-        public int GameTypeId { get { return mGameTypeId; } }
+        public string Id { get { return mId; } set { mId = value; } }
+        public string UserId { get { return mUserId; } set { mUserId = value; } }
+        public int GameTypeId { get { return mGameTypeId; } set { mGameTypeId = value; } }
 
         public bool GameIsOver { get; set; }
         

@@ -20,7 +20,7 @@ namespace Domain.CardGame
         {
         }
 
-        public string Id { set { mId = value; } }
+        public string Id { get { return mId; } set { mId = value; } }
 
         /// <summary>
         /// Should be one of cardGameTypeId, accountId or group type/cardGame type...

@@ -1,0 +1,6 @@
+namespace Domain.CardGame
+{
+    public interface ICardGameRepository
+    {
+    }
+}
