@@ -117,3 +117,12 @@ public class SetupClientService
     }
 
 }
+
+/// <summary>
+/// Base of the game's MonoBehaviours: the one client GameState, set by InitProject.
+/// </summary>
+public class BaseBehaviour : MonoBehaviour
+{
+    public static GameState gs;
+    public static string ErrorString = string.Empty;
+}

@@ -108,7 +108,7 @@ public class UITools
 
 
         name = GetFullResourceName(name);
-        UIAtlas ret = Resources.Load("MobileArt/" + name, typeof(UIAtlas)) as UIAtlas;
+        UIAtlas ret = Resources.Load(name, typeof(UIAtlas)) as UIAtlas;
         return ret;
 
 

@@ -30,26 +30,31 @@ namespace Domain.CardGame
         public string Name
         {
             get { return mName; }
+            set { mName = value; }
         }
 
         public string Year
         {
             get { return mYear; }
+            set { mYear = value; }
         }
 
         public string ImageMasked
         {
             get { return mImageMasked; }
+            set { mImageMasked = value; }
         }
 
         public string ImageUnmasked
         {
             get { return mImageUnmasked; }
+            set { mImageUnmasked = value; }
         }
 
         public string ImageHolster
         {
             get { return mImageHolster; }
+            set { mImageHolster = value; }
         }
 
         /// <summary>

@@ -22,11 +22,11 @@ namespace Domain.CardGame
         }
 
         public virtual string Id { get; set; }
-        public virtual string Name { get { return mName; } }
-        public virtual string Email { get { return mEmail; } }
-        public virtual string Password { get { return mPassword; } }
-        public virtual string SessionId { get { return mSessionId; } }
-        public virtual string NetworkName { get { return mNetworkName; } }
-        public virtual string NetworkId { get { return mNetworkId; } }
+        public virtual string Name { get { return mName; } set { mName = value; } }
+        public virtual string Email { get { return mEmail; } set { mEmail = value; } }
+        public virtual string Password { get { return mPassword; } set { mPassword = value; } }
+        public virtual string SessionId { get { return mSessionId; } set { mSessionId = value; } }
+        public virtual string NetworkName { get { return mNetworkName; } set { mNetworkName = value; } }
+        public virtual string NetworkId { get { return mNetworkId; } set { mNetworkId = value; } }
     }
 }

@@ -21,7 +21,7 @@ namespace Domain.CardGame
 
         public virtual string Id { get { return mId; } set { mId = value; } }
         public virtual int GameTypeId { get; set; }
-        public virtual string UserId { set { mUserId = value; } }
+        public virtual string UserId { get { return mUserId; } set { mUserId = value; } }
         public virtual int Points { get; set; }
         public virtual DateTime FinishDate { get; set; }
     }

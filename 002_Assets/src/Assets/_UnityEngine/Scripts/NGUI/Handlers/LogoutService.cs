@@ -18,11 +18,11 @@ public class LogoutService : BaseBehaviour
         {
             foreach (object screenobj in shownscreen)
             {
-                GameObject obj = screenobj as GameObject;
-                if (obj == null) 
+                GameObject screen = screenobj as GameObject;
+                if (screen == null) 
                 {
                 }
-                else if (obj.name == "UIRootLogin")
+                else if (screen.name == "UIRootLogin")
                 {
                     return;
                 }

@@ -1,0 +1,7 @@
+public class LogoutButtonHandler : LogoutService
+{
+    void OnClick()
+    {
+        Logout();
+    }
+}

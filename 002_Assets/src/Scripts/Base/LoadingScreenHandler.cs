@@ -1,0 +1,7 @@
+public class LoadingScreenHandler : ScreenHandler
+{
+	public override string GetScreenName()
+	{
+		return "Loading";
+	}
+}

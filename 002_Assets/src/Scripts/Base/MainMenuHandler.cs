@@ -1,0 +1,7 @@
+public class MainMenuHandler : ScreenHandler
+{
+	public override string GetScreenName()
+	{
+		return "MainMenu";
+	}
+}
