@@ -97,6 +97,11 @@ namespace SluggerServer
 
             foreach (Command comm in commands)
             {
+                if (gs.user == null && comm.Name != CommandList.Login && comm.Name != CommandList.SignUp && comm.Name != CommandList.ForgotPassword)
+                {
+                    gs.rs.AddResult(new Result { Name = comm.Name });   // as the client, only the login commands go without a user
+                    continue;
+                }
                 CommandInfo info;
                 if (!CommandService._commands.TryGetValue(comm.Name ?? string.Empty, out info))
                 {

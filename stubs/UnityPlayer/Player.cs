@@ -140,12 +140,12 @@ namespace UnityPlayer
         }
 
         /// <summary>
-        /// Each shown screen with its active labels, inputs, buttons and images, then the UI that is not a screen,
+        /// A line "---", each shown screen with its active labels, inputs, buttons and images, then the UI that is not a screen,
         /// whose hidden labels are listed too.
         /// </summary>
         public static string Show()
         {
-            StringBuilder sb = new StringBuilder();
+            StringBuilder sb = new StringBuilder("---\n");
             foreach (bool screens in new[] { true, false })
             {
                 foreach (GameObject root in Engine.Objects)
@@ -176,7 +176,11 @@ namespace UnityPlayer
                 if (input != null || box != null || c.GetComponent<UIButton>() != null)
                 {
                     if (childHidden) continue;
-                    if (input != null) sb.Append("  input ").Append(c.name).Append(": ").Append(input.isPassword ? new string('*', input.text.Length) : input.text);
+                    if (input != null)
+                    {
+                        string typed = input.label == null || input.label.text == input.InitialText ? string.Empty : input.label.text;
+                        sb.Append("  input ").Append(c.name).Append(": ").Append(input.isPassword ? new string('*', typed.Length) : typed);
+                    }
                     else if (box != null) sb.Append("  checkbox ").Append(c.name).Append(": ").Append(box.isChecked ? "on" : "off");
                     else
                     {

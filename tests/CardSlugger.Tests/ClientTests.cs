@@ -38,18 +38,17 @@ namespace CardSlugger.Tests
         {
             using (Game game = new Game(false))
             {
-                string shown = game.Play("wait 0.5\nshow\nclick LoginButton\nshow\ntype 1EmailInput bob@example.com\ntype 2PasswordInput abc\nclick LoginButton\nshow\nclick SignUpButton\nwait 0.3\nshow\n");
-                string[] shows = shown.Split("[Login]");
+                string[] shows = game.Play("wait 0.5\nshow\nclick LoginButton\nshow\ntype 1EmailInput bob@example.com\ntype 2PasswordInput abc\nclick LoginButton\nshow\nclick SignUpButton\nwait 0.3\nshow\n");
 
-                Assert.Equal(4, shows.Length);
+                Assert.Equal(5, shows.Length);
                 foreach (string part in new[] { "input 1EmailInput", "input 2PasswordInput", "button LoginButton", "button SignUpButton", "button ForgotPasswordButton", "checkbox KeepLoggedInBox", "TimeText: :20", "RunsText: 0", "InningText: 1", "OutsText: 0", "PointsText: 0" })
                 {
                     Assert.Contains(part, shows[1]);
                 }
                 Assert.Contains("StatusText: Email cannot be blank", shows[2]);
                 Assert.Contains("StatusText: Password must be at least 6 characters long", shows[3]);
-                Assert.Contains("[SignUp]", shows[3]);
-                Assert.Contains("input 1ScreenNameInput", shows[3]);
+                Assert.Contains("[SignUp]", shows[4]);
+                Assert.Contains("input 1ScreenNameInput", shows[4]);
             }
         }
     }

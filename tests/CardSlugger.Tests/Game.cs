@@ -33,7 +33,22 @@ namespace CardSlugger.Tests
             ClientCommandService.BaseURI = "http://localhost:" + port;
         }
 
-        public string Play(string script)
+        public static string SignUp(string name = "Casey", string email = "casey@example.com")
+        {
+            return "wait 0.5\nclick SignUpButton\nwait 0.3\ntype 1ScreenNameInput " + name + "\ntype 2EmailInput " + email + "\ntype 3PasswordInput batter99\nclick SignUpButton\nwait 1\n";
+        }
+
+        public static string LogIn(string password = "batter99", bool clickKeepLoggedIn = false)
+        {
+            return "type 1EmailInput casey@example.com\ntype 2PasswordInput " + password + "\n" + (clickKeepLoggedIn ? "click KeepLoggedInBox\n" : string.Empty) + "click LoginButton\nwait 1\n";
+        }
+
+        public const string LogOut = "click CloseButton\nwait 0.3\nclick LogoutButton\nwait 0.5\n";
+
+        /// <summary>
+        /// What the player printed: before the first show, then what each show printed.
+        /// </summary>
+        public string[] Play(string script)
         {
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
@@ -46,7 +61,7 @@ namespace CardSlugger.Tests
             {
                 Console.SetOut(console);
             }
-            return output.ToString();
+            return output.ToString().Split("---\n");
         }
 
         public void Dispose()

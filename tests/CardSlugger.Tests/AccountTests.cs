@@ -1,0 +1,79 @@
+using Domain.CardGame;
+using Services.CardGame;
+using Xunit;
+
+namespace CardSlugger.Tests
+{
+    [Collection("Engine")]
+    public class AccountTests
+    {
+        [Fact]
+        public void SignUpShowsTheMainMenuAndRefusesAUsedEmail()
+        {
+            using (Game game = new Game())
+            {
+                string[] shows = game.Play(Game.SignUp() + "show\n" + Game.LogOut + "wait 2.5\n" + Game.SignUp("Robin", "Casey@Example.com") + "show\n");
+
+                Assert.Contains("[MainMenu]", shows[1]);
+                Assert.Contains("[SignUp]", shows[2]);
+                Assert.Contains("StatusText: Email already in use", shows[2]);
+            }
+        }
+
+        [Fact]
+        public void LogInShowsTheMainMenuAndTheCardScreenButtonsOrTheServersMessage()
+        {
+            using (Game game = new Game())
+            {
+                string[] shows = game.Play(Game.SignUp() + Game.LogOut + Game.LogIn("wrong123") + "show\nwait 2.5\n" + Game.LogIn() + "show\n");
+
+                Assert.Contains("StatusText: Wrong email or password", shows[1]);
+                Assert.Contains("[MainMenu]", shows[2]);
+                foreach (string button in new[] { "MainMenuButton", "SecondaryMenuButton", "LogoutButton", "HelpButton", "SoundButton" })
+                {
+                    Assert.Contains("button " + button, shows[2]);
+                }
+            }
+        }
+
+        [Fact]
+        public void KeepLoggedInLogsInAtTheNextStartElseTheEmailIsFilledIn()
+        {
+            using (Game game = new Game())
+            {
+                game.Play(Game.SignUp() + Game.LogOut + Game.LogIn(clickKeepLoggedIn: true));
+                string[] kept = game.Play("wait 0.2\nshow\nwait 1.5\nshow\n" + Game.LogOut + Game.LogIn(clickKeepLoggedIn: true));
+                string[] notKept = game.Play("wait 1\nshow\n");
+
+                Assert.Contains("[Loading]", kept[1]);
+                Assert.Contains("[MainMenu]", kept[2]);
+                Assert.Contains("[Login]", notKept[1]);
+                Assert.Contains("input 1EmailInput: casey@example.com", notKept[1]);
+            }
+        }
+
+        [Fact]
+        public void LogOutShowsTheLoginScreenAndForgetsTheUser()
+        {
+            using (Game game = new Game())
+            {
+                string[] shows = game.Play(Game.SignUp() + Game.LogOut + "show\n");
+
+                Assert.Contains("[Login]", shows[1]);
+                Assert.Null(new UnityRepositoryFactory().Find<CardGameUser>().Load(new CardGameUserService().LocalUserId));
+            }
+        }
+
+        [Fact]
+        public void ForgottenPasswordOpensThePasswordPageWithAValidEmail()
+        {
+            using (Game game = new Game(false))
+            {
+                string[] shows = game.Play("wait 0.5\ntype 1EmailInput casey@example.com\nclick ForgotPasswordButton\ntype 1EmailInput nobody\nclick ForgotPasswordButton\n");
+
+                Assert.Contains("OpenURL: http://www.garverio.com/games/Password?e=casey@example.com\n", shows[0]);
+                Assert.Contains("OpenURL: http://www.garverio.com/games/Password\n", shows[0]);
+            }
+        }
+    }
+}
