@@ -124,6 +124,107 @@ namespace SluggerServer
 
         #endregion
 
+        #region Playing
+
+        /// <summary>
+        /// A new game for the user; an unfinished one is first finished as if all its pitches left were outs.
+        /// </summary>
+        public Result StartCardGameComm(GameState gs, Command comm)
+        {
+            ICardGameService cards = gs.fact.GetInstance<ICardGameService>();
+            SportsCardGame old = LoadGame(gs);
+            if (old != null && !old.GameIsOver) cards.FinishGameWithFailures(gs, old);
+
+            int gameType;
+            int.TryParse(Var(comm, "gametype"), out gameType);
+            SportsCardGame game = new SportsCardGame { Id = gs.user.Id, UserId = gs.user.Id, GameTypeId = gameType };
+            cards.SaveGame(gs, game);
+            return Answer(comm, game);
+        }
+
+        /// <summary>
+        /// The next card of the deck that is not in the game yet, under an id of its own in this game.
+        /// </summary>
+        public Result GetNextCardComm(GameState gs, Command comm)
+        {
+            SportsCardGame game = LoadGame(gs);
+            if (game == null || game.GameIsOver) return Answer(comm, null, "No game");
+
+            foreach (Card card in gs.repoFact.Find<Card>().LoadAll())
+            {
+                bool inGame = false;
+                foreach (Card played in game.Cards) inGame = inGame || played.Id.Split('-')[0] == card.Id;
+                if (inGame) continue;
+
+                card.Id = card.Id + "-" + HashUtils.NewGuid().Substring(0, 8);
+                game.Cards.Add(card);
+                gs.fact.GetInstance<ICardGameService>().SaveGame(gs, game);
+                return Answer(comm, card);
+            }
+            return Answer(comm, null, "No cards left");
+        }
+
+        public Result SetCardStartTimeComm(GameState gs, Command comm)
+        {
+            SportsCardGame game = LoadGame(gs);
+            if (game == null) return new Result { Name = comm.Name };
+
+            ICardGameService cards = gs.fact.GetInstance<ICardGameService>();
+            string err = cards.SetCardStartTime(gs, game, game.GetCardById(Var(comm, "cardid")), Var(comm, "cardid"));
+            cards.SaveGame(gs, game);
+            return new Result { Name = comm.Name, Ok = string.IsNullOrEmpty(err), Msg = err };
+        }
+
+        /// <summary>
+        /// Scores the last card as the client did; the game's end adds its AddCompletedCardGame result.
+        /// </summary>
+        public Result AnswerCardComm(GameState gs, Command comm)
+        {
+            SportsCardGame game = LoadGame(gs);
+            if (game == null || game.GameIsOver) return new Result { Name = comm.Name };
+
+            int seconds;
+            int.TryParse(Var(comm, "secondsleft"), out seconds);
+            List<int> answers = new List<int>();
+            for (int i = 0; comm.Keys.Contains("answer" + i); i++)
+            {
+                int answer;
+                answers.Add(int.TryParse(Var(comm, "answer" + i), out answer) ? answer : -1);
+            }
+
+            ICardGameService cards = gs.fact.GetInstance<ICardGameService>();
+            string result = cards.GetResultFromAnswers(gs, game, seconds, answers.ToArray());
+            if (!cards.AddResultToLastCard(gs, game, seconds, result)) return new Result { Name = comm.Name };
+            cards.UpdateScoreAfterCard(gs, game);
+            if (!game.GameIsOver) cards.SaveGame(gs, game);
+            return Answer(comm);
+        }
+
+        public Result RemoveBadCardComm(GameState gs, Command comm)
+        {
+            SportsCardGame game = LoadGame(gs);
+            Card card = game == null ? null : gs.fact.GetInstance<ICardGameService>().RemoveBadCard(gs, game, Var(comm, "cardid"));
+            return new Result { Name = comm.Name, Ok = card != null, Data = card };
+        }
+
+        public Result ClientErrorComm(GameState gs, Command comm)
+        {
+            gs.Dispatch("Log", "Client error: " + Var(comm, "message") + " -- " + Var(comm, "reason") + " -- " + Var(comm, "reason2"));
+            return Answer(comm);
+        }
+
+        public Result ChallengeFriendComm(GameState gs, Command comm)
+        {
+            return Answer(comm);
+        }
+
+        public Result SendInternalMessageComm(GameState gs, Command comm)
+        {
+            return Answer(comm);
+        }
+
+        #endregion
+
         private static SportsCardGame LoadGame(GameState gs)
         {
             if (gs.user == null) return null;

@@ -62,7 +62,10 @@ namespace UnityPlayer
             Engine.LoadScene("Start");
         }
 
-        private static void Loop(TextReader input)
+        /// <summary>
+        /// Runs the game, one typed command at a time, until the end of the input or quit.
+        /// </summary>
+        public static void Loop(TextReader input)
         {
             BlockingCollection<string> lines = new BlockingCollection<string>();
             new Thread(() =>

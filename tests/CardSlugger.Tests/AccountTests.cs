@@ -1,5 +1,6 @@
 using Domain.CardGame;
 using Services.CardGame;
+using UnityEngine;
 using Xunit;
 
 namespace CardSlugger.Tests
@@ -42,11 +43,14 @@ namespace CardSlugger.Tests
             using (Game game = new Game())
             {
                 game.Play(Game.SignUp() + Game.LogOut + Game.LogIn(clickKeepLoggedIn: true));
-                string[] kept = game.Play("wait 0.2\nshow\nwait 1.5\nshow\n" + Game.LogOut + Game.LogIn(clickKeepLoggedIn: true));
+                game.Run(string.Empty, true);
+                Engine.Tick(0.03f);
+                Engine.Tick(0.03f);
+                Assert.NotNull(GameObject.Find("UIRootLoading"));
+                string[] kept = game.Run("wait 1.5\nshow\n" + Game.LogOut + Game.LogIn(clickKeepLoggedIn: true));
                 string[] notKept = game.Play("wait 1\nshow\n");
 
-                Assert.Contains("[Loading]", kept[1]);
-                Assert.Contains("[MainMenu]", kept[2]);
+                Assert.Contains("[MainMenu]", kept[1]);
                 Assert.Contains("[Login]", notKept[1]);
                 Assert.Contains("input 1EmailInput: casey@example.com", notKept[1]);
             }

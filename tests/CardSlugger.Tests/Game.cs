@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using SluggerServer;
 using Services;
+using UnityEngine;
 using Xunit;
 
 namespace CardSlugger.Tests
@@ -46,16 +47,32 @@ namespace CardSlugger.Tests
         public const string LogOut = "click CloseButton\nwait 0.3\nclick LogoutButton\nwait 0.5\n";
 
         /// <summary>
-        /// What the player printed: before the first show, then what each show printed.
+        /// Starts the player on the script: what it printed before the first show, then what each show printed.
         /// </summary>
         public string[] Play(string script)
+        {
+            Run(string.Empty, true);
+            return Run(script);
+        }
+
+        /// <summary>
+        /// Goes on running the player started last on more of the script.
+        /// </summary>
+        public string[] Run(string script, bool start = false)
         {
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
             Console.SetOut(output);
             try
             {
-                UnityPlayer.Player.Run(new StringReader(script), "Dev", Prefs);
+                if (start)
+                {
+                    BaseBehaviour.gs = null;
+                    UnityPlayer.Player.Host("Dev", Prefs);
+                    while (BaseBehaviour.gs == null) Engine.Tick(1f / 30);   // InitProject has started: the game is set up
+                    BaseBehaviour.gs.settings.Add("DevWELRATIXArtBase", ClientCommandService.BaseURI);   // card images from this server too
+                }
+                UnityPlayer.Player.Loop(new StringReader(script));
             }
             finally
             {

@@ -69,6 +69,8 @@ namespace Services.SetupOverrides
             settings.Add("DevWELRATIXSiteUrl", "http://localhost:81");
             settings.Add("TestWELRATIXSiteUrl", "https://slugger.cardsite.example/clientver2/mobileclient/client.aspx");
             settings.Add("LiveWELRATIXSiteUrl", "https://slugger.cardsite.example/clientver2/mobileclient/client.aspx");
+            settings.Add("TestWELRATIXArtBase", "https://images.example");
+            settings.Add("LiveWELRATIXArtBase", "https://images.example");
         }
     }
 }

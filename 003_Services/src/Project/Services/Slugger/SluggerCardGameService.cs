@@ -33,7 +33,7 @@ namespace Services.Slugger
 		
 		
 
-		private string CreateCardImageURL(string id, string imageSize)
+		private string CreateCardImageURL(GameState gs, string id, string imageSize)
 		{
 			if (string.IsNullOrEmpty(id))
 			{
@@ -58,7 +58,7 @@ namespace Services.Slugger
 				}
 			}
 	
-			string res = "https://images.example/i/" + folder + id + ".png";
+			string res = gs.settings.Find(gs.settings.Find("Env") + gs.settings.Find("NetworkName") + "ArtBase") + "/i/" + folder + id + ".png";
 			
 			return res;
 		}
@@ -73,17 +73,17 @@ namespace Services.Slugger
 		
 			if (cardImageType == 3)
 			{
-				url = CreateCardImageURL(card.ImageUnmasked, "s/");
+				url = CreateCardImageURL(gs, card.ImageUnmasked, "s/");
 				return url;
 			}
 
 			if (cardImageType == 2)
 			{
-				url = CreateCardImageURL(card.ImageHolster, imageSize);
+				url = CreateCardImageURL(gs, card.ImageHolster, imageSize);
 				return url;
 			}
 			
-			url = CreateCardImageURL(card.ImageMasked, imageSize);
+			url = CreateCardImageURL(gs, card.ImageMasked, imageSize);
 			return url;
 		}
 

@@ -56,7 +56,7 @@ public class ChallengeFriendHandler : ScreenHandler {
         SetText("PointsTxt", string.Empty + Common.StrUtils.PrintCommaValue(points));
         SetText("RunzTxt", string.Empty + runs);
         SetText("HitsTxt", string.Empty + hits);
-        SetText("HomeRunsTxt", string.Empty + homeruns);
+        SetText("HomerunsTxt", string.Empty + homeruns);
         SetText("BattingAverageTxt", string.Empty + Common.StrUtils.ShowDecimalPlaces(battingAvg, 3));
         SetText("SluggingPercentTxt", string.Empty + Common.StrUtils.ShowDecimalPlaces(sluggingPct, 3));
 

@@ -1,0 +1,192 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace CardSlugger.Tests
+{
+    [Collection("Engine")]
+    public class PlayTests
+    {
+        /// <summary>
+        /// Pitches and answers the card as a player reading the screen would: the first `right` questions with the
+        /// answer Dev marks "(C) ", the others wrongly. Gives the shows after the pitch, each answer, and the card's end.
+        /// </summary>
+        private static string[] PlayCard(Game game, int right)
+        {
+            string shown = game.Run("wait 1\nclick PitchButton\nwait 1.5\nshow\n")[1];
+            string all = shown;
+            for (int q = 0; q < 4 && shown.Contains("button AnswerButton0"); q++)
+            {
+                int correct = int.Parse(Regex.Match(shown, @"button AnswerButton(\d): \(C\)").Groups[1].Value);
+                shown = game.Run("click AnswerButton" + (q < right ? correct : (correct + 1) % 4) + "\nwait 1.2\nshow\n")[1];
+                all += "---\n" + shown;
+                if (q == 0 && right == 0) break;
+            }
+            return (all + "---\n" + game.Run("wait 0.5\nshow\n")[1]).Split("---\n");
+        }
+
+        private static string StartGame(Game game, string gameType)
+        {
+            return game.Run("click MainMenuButton\nwait 0.3\nclick NewGameButton\nwait 0.3\nclick " + gameType + "Button\nwait 1\nshow\n")[1];
+        }
+
+        [Fact]
+        public void EachGameTypeStartsAGameReadyToPitch()
+        {
+            using (Game game = new Game())
+            {
+                game.Play(Game.SignUp() + "click CloseButton\nwait 0.3\n");
+                for (int type = 1; type <= 4; type++)
+                {
+                    string shown = StartGame(game, new[] { "VintageHoF", "VintageAll", "ModernHoF", "ModernAll" }[type - 1]);
+
+                    Assert.Contains("button PitchButton", shown);
+                    Assert.Contains("InningText: 1\n  OutsText: 0", shown);
+                    Assert.Contains("RunsText: 0", shown);
+                    Assert.Contains("PointsText: 0", shown);
+                    Assert.Equal(type, BaseBehaviour.gs.game.GameTypeId);
+                }
+            }
+        }
+
+        [Fact]
+        public void PitchShowsTheCardAndItsQuestionsAndARightCardScores()
+        {
+            using (Game game = new Game())
+            {
+                game.Play(Game.SignUp());
+                StartGame(game, "VintageAll");
+                string[] shows = PlayCard(game, 4);
+
+                Assert.Contains("image CardImage: 100x140", shows[0]);
+                Assert.Contains("CategoryText: Player?", shows[0]);
+                Assert.Equal(4, Regex.Matches(shows[0], @"button AnswerButton\d").Count);
+                Assert.Single(Regex.Matches(shows[0], @"button AnswerButton\d: \(C\) "));
+                Assert.Contains("CategoryText: Year?", shows[1]);
+                string end = shows.Last();
+                Assert.Contains("button PitchButton", end);
+                for (int i = 0; i < 4; i++) Assert.Contains("AnswerResults" + i + ": ", end);
+                Assert.Contains("RunsText: 1", end);                               // a home run with the bases empty
+                Assert.Contains("OutsText: 0", end);
+                int points = BaseBehaviour.gs.game.GetScore();
+                Assert.True(points >= 1000 * 15 + 5000, "points " + points);        // 1,000 a second left, 5,000 the run
+                Assert.Contains("PointsText: " + points.ToString("#,0"), end);
+                Assert.Contains(shows, shown => shown.Contains("image ResultsImage: HomeRunText"));
+            }
+        }
+
+        [Fact]
+        public void WrongPlayerNameIsAnOut()
+        {
+            using (Game game = new Game())
+            {
+                game.Play(Game.SignUp());
+                StartGame(game, "VintageAll");
+                string[] shows = PlayCard(game, 0);
+
+                Assert.Contains("OutsText: 1", shows.Last());
+                Assert.Contains("PointsText: 0", shows.Last());
+            }
+        }
+
+        [Fact]
+        public void ClockReachingZeroAnswersAsWrong()
+        {
+            using (Game game = new Game())
+            {
+                game.Play(Game.SignUp());
+                StartGame(game, "VintageAll");
+                string shown = game.Run("wait 1\nclick PitchButton\nwait 22\nshow\n")[1];
+
+                Assert.Contains("OutsText: 1", shown);
+                Assert.Contains("button PitchButton", shown);
+            }
+        }
+
+        /// <summary>
+        /// Signs up and plays a one inning game to its end: a home run, then three outs.
+        /// </summary>
+        private static string FinishGame(Game game)
+        {
+            game.Play(Game.SignUp());
+            StartGame(game, "VintageHoF");
+            PlayCard(game, 4);
+            for (int i = 0; i < 2; i++) PlayCard(game, 0);
+            return PlayCard(game, 0).Last();
+        }
+
+        [Fact]
+        public void ThirdOutOfTheLastInningEndsTheGame()
+        {
+            using (Game game = new Game())
+            {
+                string shown = FinishGame(game);
+
+                Assert.Contains("button PlayAgainButton", shown);
+                Assert.Contains("button ChallengeFriendButton", shown);
+                Assert.DoesNotContain("button PitchButton", shown);
+                Assert.Single(BaseBehaviour.gs.completedGames);
+                Assert.True(BaseBehaviour.gs.completedGames[0].Points >= 20000);
+
+                game.Run(Game.LogOut + Game.LogIn());
+                Assert.Contains(BaseBehaviour.gs.leaderboards, board => board.GamesPlayed == 1 && board.Score >= 20000);
+            }
+        }
+
+        [Fact]
+        public void PlayAgainStartsAGameOfTheSameType()
+        {
+            using (Game game = new Game())
+            {
+                FinishGame(game);
+                string shown = game.Run("click PlayAgainButton\nwait 1\nshow\n")[1];
+
+                Assert.Contains("button PitchButton", shown);
+                Assert.Contains("InningText: 1\n  OutsText: 0", shown);
+                Assert.DoesNotContain("PlayAgainButton", shown);
+                Assert.Equal(1, BaseBehaviour.gs.game.GameTypeId);
+                Assert.False(BaseBehaviour.gs.game.GameIsOver);
+            }
+        }
+
+        [Fact]
+        public void ChallengeAFriendShowsTheGameAndSendsTheChallenge()
+        {
+            using (Game game = new Game())
+            {
+                FinishGame(game);
+                string[] shows = game.Run("click ChallengeFriendButton\nwait 0.5\nshow\nclick ChallengeButton\nshow\ntype EmailInput Robin\nclick ChallengeButton\nwait 0.5\nshow\n");
+
+                Assert.Contains("[ChallengeFriend]", shows[1]);
+                foreach (string stat in new[] { "RunzTxt: 1", "HitsTxt: 1", "HomerunsTxt: 1", "BattingAverageTxt: 0.250", "SluggingPercentTxt: 1.000" })
+                {
+                    Assert.Contains(stat, shows[1]);
+                }
+                Assert.Matches(@"PointsTxt: \d\d,\d\d\d", shows[1]);
+                Assert.Contains("ErrorText: Please enter Email or Screen Name", shows[2]);
+                Assert.Contains("[Message]", shows[3]);
+                Assert.Contains("MessageText: Challenge Sent", shows[3]);
+            }
+        }
+
+        [Fact]
+        public void GameLeftInTheMiddleContinuesAfterLogIn()
+        {
+            using (Game game = new Game())
+            {
+                game.Play(Game.SignUp());
+                StartGame(game, "VintageHoF");
+                PlayCard(game, 0);
+                string[] shows = game.Run(Game.LogOut + Game.LogIn() + "show\nclick ContinueButton\nwait 0.5\nshow\n");
+
+                Assert.Contains("[ContinueGame]", shows[1]);
+                Assert.Contains("button PitchButton", shows[2]);
+                Assert.Contains("OutsText: 1", shows[2]);
+
+                shows = game.Run("wait 2\n" + Game.LogOut + Game.LogIn() + "click NewGameButton\nwait 0.3\nclick VintageAllButton\nwait 1\nshow\n");
+                Assert.Contains("OutsText: 0", shows[1]);
+                Assert.Equal(2, BaseBehaviour.gs.game.GameTypeId);
+            }
+        }
+    }
+}
