@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using SluggerServer;
 using Services;
 using UnityEngine;
@@ -79,6 +81,40 @@ namespace CardSlugger.Tests
                 Console.SetOut(console);
             }
             return output.ToString().Split("---\n");
+        }
+
+        /// <summary>
+        /// Pitches and answers the card as a player reading the screen would: the first `right` questions with the
+        /// answer Dev marks "(C) ", the others wrongly. Gives the shows after the pitch, each answer, and the card's end.
+        /// </summary>
+        public string[] PlayCard(int right)
+        {
+            string shown = Run("wait 1\nclick PitchButton\nwait 1.5\nshow\n")[1];
+            string all = shown;
+            for (int q = 0; q < 4 && shown.Contains("button AnswerButton0"); q++)
+            {
+                int correct = int.Parse(Regex.Match(shown, @"button AnswerButton(\d): \(C\)").Groups[1].Value);
+                shown = Run("click AnswerButton" + (q < right ? correct : (correct + 1) % 4) + "\nwait 1.2\nshow\n")[1];
+                all += "---\n" + shown;
+                if (q == 0 && right == 0) break;
+            }
+            return (all + "---\n" + Run("wait 0.5\nshow\n")[1]).Split("---\n");
+        }
+
+        public string StartGame(string gameType)
+        {
+            return Run("click MainMenuButton\nwait 0.3\nclick NewGameButton\nwait 0.3\nclick " + gameType + "Button\nwait 1\nshow\n")[1];
+        }
+
+        /// <summary>
+        /// Plays a one inning game to its end: a home run, then three outs.
+        /// </summary>
+        public string FinishGame(string gameType = "VintageHoF")
+        {
+            StartGame(gameType);
+            PlayCard(4);
+            for (int i = 0; i < 2; i++) PlayCard(0);
+            return PlayCard(0).Last();
         }
 
         public void Dispose()

@@ -7,29 +7,6 @@ namespace CardSlugger.Tests
     [Collection("Engine")]
     public class PlayTests
     {
-        /// <summary>
-        /// Pitches and answers the card as a player reading the screen would: the first `right` questions with the
-        /// answer Dev marks "(C) ", the others wrongly. Gives the shows after the pitch, each answer, and the card's end.
-        /// </summary>
-        private static string[] PlayCard(Game game, int right)
-        {
-            string shown = game.Run("wait 1\nclick PitchButton\nwait 1.5\nshow\n")[1];
-            string all = shown;
-            for (int q = 0; q < 4 && shown.Contains("button AnswerButton0"); q++)
-            {
-                int correct = int.Parse(Regex.Match(shown, @"button AnswerButton(\d): \(C\)").Groups[1].Value);
-                shown = game.Run("click AnswerButton" + (q < right ? correct : (correct + 1) % 4) + "\nwait 1.2\nshow\n")[1];
-                all += "---\n" + shown;
-                if (q == 0 && right == 0) break;
-            }
-            return (all + "---\n" + game.Run("wait 0.5\nshow\n")[1]).Split("---\n");
-        }
-
-        private static string StartGame(Game game, string gameType)
-        {
-            return game.Run("click MainMenuButton\nwait 0.3\nclick NewGameButton\nwait 0.3\nclick " + gameType + "Button\nwait 1\nshow\n")[1];
-        }
-
         [Fact]
         public void EachGameTypeStartsAGameReadyToPitch()
         {
@@ -38,7 +15,7 @@ namespace CardSlugger.Tests
                 game.Play(Game.SignUp() + "click CloseButton\nwait 0.3\n");
                 for (int type = 1; type <= 4; type++)
                 {
-                    string shown = StartGame(game, new[] { "VintageHoF", "VintageAll", "ModernHoF", "ModernAll" }[type - 1]);
+                    string shown = game.StartGame(new[] { "VintageHoF", "VintageAll", "ModernHoF", "ModernAll" }[type - 1]);
 
                     Assert.Contains("button PitchButton", shown);
                     Assert.Contains("InningText: 1\n  OutsText: 0", shown);
@@ -55,8 +32,8 @@ namespace CardSlugger.Tests
             using (Game game = new Game())
             {
                 game.Play(Game.SignUp());
-                StartGame(game, "VintageAll");
-                string[] shows = PlayCard(game, 4);
+                game.StartGame("VintageAll");
+                string[] shows = game.PlayCard(4);
 
                 Assert.Contains("image CardImage: 100x140", shows[0]);
                 Assert.Contains("CategoryText: Player?", shows[0]);
@@ -81,8 +58,8 @@ namespace CardSlugger.Tests
             using (Game game = new Game())
             {
                 game.Play(Game.SignUp());
-                StartGame(game, "VintageAll");
-                string[] shows = PlayCard(game, 0);
+                game.StartGame("VintageAll");
+                string[] shows = game.PlayCard(0);
 
                 Assert.Contains("OutsText: 1", shows.Last());
                 Assert.Contains("PointsText: 0", shows.Last());
@@ -95,7 +72,7 @@ namespace CardSlugger.Tests
             using (Game game = new Game())
             {
                 game.Play(Game.SignUp());
-                StartGame(game, "VintageAll");
+                game.StartGame("VintageAll");
                 string shown = game.Run("wait 1\nclick PitchButton\nwait 22\nshow\n")[1];
 
                 Assert.Contains("OutsText: 1", shown);
@@ -103,24 +80,13 @@ namespace CardSlugger.Tests
             }
         }
 
-        /// <summary>
-        /// Signs up and plays a one inning game to its end: a home run, then three outs.
-        /// </summary>
-        private static string FinishGame(Game game)
-        {
-            game.Play(Game.SignUp());
-            StartGame(game, "VintageHoF");
-            PlayCard(game, 4);
-            for (int i = 0; i < 2; i++) PlayCard(game, 0);
-            return PlayCard(game, 0).Last();
-        }
-
         [Fact]
         public void ThirdOutOfTheLastInningEndsTheGame()
         {
             using (Game game = new Game())
             {
-                string shown = FinishGame(game);
+                game.Play(Game.SignUp());
+                string shown = game.FinishGame();
 
                 Assert.Contains("button PlayAgainButton", shown);
                 Assert.Contains("button ChallengeFriendButton", shown);
@@ -138,7 +104,8 @@ namespace CardSlugger.Tests
         {
             using (Game game = new Game())
             {
-                FinishGame(game);
+                game.Play(Game.SignUp());
+                game.FinishGame();
                 string shown = game.Run("click PlayAgainButton\nwait 1\nshow\n")[1];
 
                 Assert.Contains("button PitchButton", shown);
@@ -154,7 +121,8 @@ namespace CardSlugger.Tests
         {
             using (Game game = new Game())
             {
-                FinishGame(game);
+                game.Play(Game.SignUp());
+                game.FinishGame();
                 string[] shows = game.Run("click ChallengeFriendButton\nwait 0.5\nshow\nclick ChallengeButton\nshow\ntype EmailInput Robin\nclick ChallengeButton\nwait 0.5\nshow\n");
 
                 Assert.Contains("[ChallengeFriend]", shows[1]);
@@ -175,8 +143,8 @@ namespace CardSlugger.Tests
             using (Game game = new Game())
             {
                 game.Play(Game.SignUp());
-                StartGame(game, "VintageHoF");
-                PlayCard(game, 0);
+                game.StartGame("VintageHoF");
+                game.PlayCard(0);
                 string[] shows = game.Run(Game.LogOut + Game.LogIn() + "show\nclick ContinueButton\nwait 0.5\nshow\n");
 
                 Assert.Contains("[ContinueGame]", shows[1]);

@@ -14,12 +14,19 @@ public class LeaderboardSubcategoryHandler : PageScreenHandler {
         return "LeaderboardSubcategories";
     }
 
+    /// <summary>
+    /// Shows the game type's boards and asks the server for the latest leaders, which OnLoadLeaderboards shows.
+    /// </summary>
     public override void ShowData(object dat = null) {
         var gt = dat as CardGameType;
         if (gt != null) {
             gameType = gt;
         }
         ShowDataPage(0);
+
+        var cmd = new Command();
+        cmd.Name = CommandList.LoadGlobalLeaderboardData;
+        gs.fact.GetInstance<Services.ClientCommandService>().GetData(gs, cmd);
     }
 
     public override void ShowDataPage(int startPos) {
@@ -58,7 +65,7 @@ public class LeaderboardSubcategoryHandler : PageScreenHandler {
             var cgl = boards[StartPos + j];
             var lt = gd.GetLeaderboardType(cgl.CardLeaderboardTypeId);
             var mine = lbService.GetMyLeaderboardById(gs, cgl.Id, lt.IsSeasonal ? gd.SeasonId : 0);
-            var leader = lbService.GetGlobalLeaderboard(gs, cgl.Id);
+            var leader = lbService.GetGlobalLeaderboards(gs) == null ? null : lbService.GetGlobalLeaderboard(gs, cgl.Id);
 
             float textYcurr = textXstart - heightPerText * j;
             uigen.Create(gs, "Sprite", listContainer, "BG" + j, new Rect(0, textYcurr - heightPerText/2, width + 2 * scale, heightPerText + 1 * scale), string.Empty, string.Empty, "LeaderboardBG", default(Color), UIWidget.Pivot.Center, string.Empty, string.Empty);
