@@ -30,7 +30,10 @@ namespace CardSlugger.Tests
         {
             ClientCommandService.BaseURI = "http://127.0.0.1:1";
             if (!withServer) return;
-            int port = new Random().Next(20000, 40000);
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;   // a free port
+            probe.Stop();
             server = new Server(AppContext.BaseDirectory);
             server.Start("http://localhost:" + port);
             ClientCommandService.BaseURI = "http://localhost:" + port;

@@ -13,14 +13,14 @@ namespace CardSlugger.Tests
     {
         public List<string> Dispatched = new List<string>();
 
-        public RulesGameState(bool isServer, int innings = 3)
+        public RulesGameState(bool isServer, int innings = 3, string env = "Dev")
         {
             IsServer = isServer;
             fact = new ObjectFactory();
             repoFact = new LocalRepositoryFactory();
             settings = new GameSettings();
             rs = new ResultSet();
-            new Services.SetupService().SetupGame(fact, repoFact, settings, "Dev", "Slugger");
+            new Services.SetupService().SetupGame(fact, repoFact, settings, env, "Slugger");
 
             CardGameData cgd = new CardGameData();
             int[] points = { 50, 500, 750, 1000, 10000, 5000 };

@@ -26,6 +26,23 @@ namespace CardSlugger.Tests
         }
     }
 
+    public class CardImageTests
+    {
+        [Fact]
+        public void CardImagesComeFromTheEnvsArtBase()
+        {
+            foreach (string[] env in new[] { new[] { "Dev", "http://localhost:81" }, new[] { "Test", "https://images.example" }, new[] { "Live", "https://images.example" } })
+            {
+                RulesGameState gs = new RulesGameState(false, 3, env[0]);
+                Card card = new Card { ImageMasked = "7m", ImageHolster = "7h", ImageUnmasked = "7u" };
+
+                Assert.Equal(env[1] + "/i/m/7m.png", gs.Cards.GetCardURL(gs, gs.game, card, "m"));
+                Assert.Equal(env[1] + "/i/s/7h.png", gs.Cards.GetCardURL(gs, gs.game, card, "s", 2));
+                Assert.Equal(env[1] + "/i/s/7u.png", gs.Cards.GetCardURL(gs, gs.game, card, "s", 3));
+            }
+        }
+    }
+
     public class ScoringTests
     {
         [Fact]
