@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -17,7 +18,13 @@ namespace CardSlugger.Tests
                 BaseBehaviour.gs = gs;
                 new SetupClientService().Init(gs, "Slugger", "Dev");
 
-                new UIGen().CreateUIScreens(gs);
+                TextWriter console = Console.Out;
+                StringWriter output = new StringWriter();
+                Console.SetOut(output);
+                try { new UIGen().CreateUIScreens(gs); }
+                finally { Console.SetOut(console); }
+
+                Assert.DoesNotContain("invalid class name", output.ToString());
 
                 foreach (string screen in new SluggerGenUIList().GetGenList(gs).Keys)
                 {
