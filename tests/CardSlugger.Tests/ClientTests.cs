@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -18,13 +17,9 @@ namespace CardSlugger.Tests
                 BaseBehaviour.gs = gs;
                 new SetupClientService().Init(gs, "Slugger", "Dev");
 
-                TextWriter console = Console.Out;
-                StringWriter output = new StringWriter();
-                Console.SetOut(output);
-                try { new UIGen().CreateUIScreens(gs); }
-                finally { Console.SetOut(console); }
+                string printed = Game.Printed(() => new UIGen().CreateUIScreens(gs));
 
-                Assert.DoesNotContain("invalid class name", output.ToString());
+                Assert.DoesNotContain("invalid class name", printed);
 
                 foreach (string screen in new SluggerGenUIList().GetGenList(gs).Keys)
                 {

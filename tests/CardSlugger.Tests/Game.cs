@@ -65,10 +65,7 @@ namespace CardSlugger.Tests
         /// </summary>
         public string[] Run(string script, bool start = false)
         {
-            TextWriter console = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            try
+            return Printed(() =>
             {
                 if (start)
                 {
@@ -78,12 +75,26 @@ namespace CardSlugger.Tests
                     BaseBehaviour.gs.settings.Add("DevWELRATIXArtBase", ClientCommandService.BaseURI);   // card images from this server too
                 }
                 UnityPlayer.Player.Loop(new StringReader(script));
+            }).Split("---\n");
+        }
+
+        /// <summary>
+        /// What the action printed.
+        /// </summary>
+        public static string Printed(Action action)
+        {
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                action();
             }
             finally
             {
                 Console.SetOut(console);
             }
-            return output.ToString().Split("---\n");
+            return output.ToString();
         }
 
         /// <summary>
