@@ -312,6 +312,7 @@ namespace Services
             catch (Exception e)
             {
                 Console.WriteLine("Error sending data: " + e.Message);
+                throw;
             }
             return true;
         }
@@ -350,6 +351,7 @@ namespace Services
                     MemoryStream memStream = new System.IO.MemoryStream(resByte);
                     BinaryFormatter bf = new BinaryFormatter();
                     bf.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
+                    bf.Binder = new ResultBinder();
                     IList<Result> results = (bf.Deserialize(memStream) as IList<Result>);
                     if (results != null)
                     {
@@ -408,6 +410,40 @@ namespace Services
             errorResult.Msg = msg;
             results.Add(errorResult);
             HandleResults(gs, results);
+        }
+    }
+
+    /**
+     * Lets the server's answers hold only the game's own types,
+     * and lists of them, of strings or of primitives
+    */
+    public class ResultBinder : System.Runtime.Serialization.SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName);
+            if (!IsAllowed(type))
+            {
+                throw new System.Runtime.Serialization.SerializationException("Type not allowed in server response: " + typeName);
+            }
+            return type;
+        }
+
+        private bool IsAllowed(Type type)
+        {
+            if (type == null)
+            {
+                return false;
+            }
+            if (type == typeof(string) || type.IsPrimitive)
+            {
+                return true;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                return IsAllowed(type.GetGenericArguments()[0]);
+            }
+            return type.Assembly == typeof(Result).Assembly;
         }
     }
 

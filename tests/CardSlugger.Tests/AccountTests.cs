@@ -13,11 +13,13 @@ namespace CardSlugger.Tests
         {
             using (Game game = new Game())
             {
-                string[] shows = game.Play(Game.SignUp() + "show\n" + Game.LogOut + "wait 2.5\n" + Game.SignUp("Robin", "Casey@Example.com") + "show\n");
+                string[] shows = game.Play(Game.SignUp() + "show\n");
+                string[] refused = game.Play(Game.SignUp("Robin", "Casey@Example.com") + "show\n");   // the next start: Login, with the saved user
 
                 Assert.Contains("[MainMenu]", shows[1]);
-                Assert.Contains("[SignUp]", shows[2]);
-                Assert.Contains("StatusText: Email already in use", shows[2]);
+                Assert.Contains("[SignUp]", refused[1]);
+                Assert.Contains("StatusText: Email already in use", refused[1]);
+                Assert.NotNull(new UnityRepositoryFactory().Find<CardGameUser>().Load(new CardGameUserService().LocalUserId));   // a refused sign-up keeps it
             }
         }
 

@@ -1,5 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
+using Services;
+using UnityEngine;
 using Xunit;
 
 namespace CardSlugger.Tests
@@ -49,6 +51,10 @@ namespace CardSlugger.Tests
                 Assert.True(points >= 1000 * 15 + 5000, "points " + points);        // 1,000 a second left, 5,000 the run
                 Assert.Contains("PointsText: " + points.ToString("#,0"), end);
                 Assert.Contains(shows, shown => shown.Contains("image ResultsImage: HomeRunText"));
+
+                UnityCardGameUIHandler handler = (UnityCardGameUIHandler)BaseBehaviour.gs.fact.GetInstance<Services.CardGame.CardGameUIHandler>();
+                handler.OnDownload(BaseBehaviour.gs, ClientCommandService.BaseURI + "/i/m/earlier.png", new Texture2D(100, 140));   // an earlier card's image comes late
+                Assert.Contains("button PitchButton", game.Run("wait 0.3\nshow\n")[1]);       // still ready to pitch
             }
         }
 

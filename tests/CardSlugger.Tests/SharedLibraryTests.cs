@@ -22,6 +22,8 @@ namespace CardSlugger.Tests
             Assert.IsType<SluggerCardGameUserService>(gs.fact.GetInstance<ICardGameUserService>());
             Assert.Equal("Slugger", gs.settings.Find("GamePrefix"));
             Assert.Equal("http://localhost:81", gs.settings.Find("DevWELRATIXSiteUrl"));
+            Assert.Equal("sluggerdev", gs.settings.Find("DevWELRATIXAppNamespace"));
+            Assert.Equal("slugger", gs.settings.Find("LiveWELRATIXAppNamespace"));
             Assert.Equal(string.Empty, gs.settings.Find("NoSuchSetting"));
         }
     }
@@ -180,6 +182,20 @@ namespace CardSlugger.Tests
             Assert.True(handlers.HandleResult(gs, new Result("Server is down")));
             Assert.Contains(gs.Dispatched, d => d.StartsWith("ShowError:Server is down"));
             Assert.False(handlers.HandleResult(gs, new Result { Name = CommandList.LoadGame, Ok = false }));
+        }
+    }
+
+    public class LeaderboardServiceTests
+    {
+        [Fact]
+        public void ClientHasNoGlobalLeaderboardUntilTheLeadersAreLoaded()
+        {
+            RulesGameState gs = new RulesGameState(false);
+            ICardGameLeaderboardService boards = gs.fact.GetInstance<ICardGameLeaderboardService>();
+
+            Assert.Null(boards.GetGlobalLeaderboard(gs, 119));
+            boards.SetGlobalLeaderboards(gs, new List<UserLeaderboard> { new UserLeaderboard { LeaderboardId = 119, Score = 500 } });
+            Assert.Equal(500, boards.GetGlobalLeaderboard(gs, 119).Score);
         }
     }
 

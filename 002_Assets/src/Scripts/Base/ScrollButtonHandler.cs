@@ -54,6 +54,6 @@ public class ScrollButtonHandler : BaseBehaviour
 		if (uidp == null) {
 			return;
 		}
-		uidp.Scroll(yDelta);
+		uidp.Scroll(xDelta != 0 ? xDelta : yDelta);
 	}
 }

@@ -149,7 +149,7 @@ public class UnityCardGameUIHandler : CardGameUIHandler
             // Either not downloading this card anymore,
             // or else these are out of sync for some reason...
             // Either way do nothing
-            ShowDownloadError(gs, "Holster Card Image Not Valid Anymore " + url);
+            Debug.Log("Holster Card Image Not Valid Anymore " + url);
             return;
         }
 
@@ -246,7 +246,7 @@ public class UnityCardGameUIHandler : CardGameUIHandler
     {
         if (string.IsNullOrEmpty(this.MaskedCardUrl) || url != this.MaskedCardUrl)
         {
-            ShowDownloadError(gs, "Masked Card Image Changed " + url);
+            Debug.Log("Masked Card Image Changed " + url);
             return;
         }
 

@@ -170,9 +170,9 @@ namespace Services
             settings.Add("Dev" + networkName + "SecureCanvasUrl", "https://localhost:81");
             settings.Add("Test" + networkName + "SecureCanvasUrl", "https://" + hostStr + "test.cloudapp.net");
             settings.Add("Live" + networkName + "SecureCanvasUrl", "https://" + hostStr + ".cloudapp.net");
-            settings.Add("Dev" + networkName + "AppNamespace", hostStr ?? "");
+            settings.Add("Dev" + networkName + "AppNamespace", hostStr + "dev");
             settings.Add("Test" + networkName + "AppNamespace", hostStr + "test");
-            settings.Add("Live" + networkName + "AppNamespace", hostStr + "dev");
+            settings.Add("Live" + networkName + "AppNamespace", hostStr);
         }
     }
 }

@@ -39,7 +39,9 @@ namespace Services.Commands
 			}
 			using ( var userRepo = gs.repoFact.Find<CardGameUser>() ) {
 				ICardGameUserService ucs = gs.fact.GetInstance<ICardGameUserService>();
-				userRepo.Save( user, ucs.LocalUserId );
+				if ( user != null ) {
+					userRepo.Save( user, ucs.LocalUserId );
+				}
 
 				if ( !String.IsNullOrEmpty( res.Msg ) ) {
 					msg = res.Msg;

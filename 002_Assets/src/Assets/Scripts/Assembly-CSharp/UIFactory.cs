@@ -479,7 +479,7 @@ public class UIFactory
 		// sprite clickable additionally, we need to slice it (which occurs in the atlas)
 		// and reduce the size by 1/2 to awlow for our border outline as well.
 		
-		UISprite backgroundSprite = go.GetComponent<UISprite>();
+		UISprite backgroundSprite = go.GetComponentInChildren<UISprite>();
 		UIButton button = go.AddComponent<UIButton>();
 
 		if( backgroundSprite != null && button != null )
@@ -551,7 +551,7 @@ public class UIFactory
 		new UnityEngine.Rect(0f, 0f, rect.width, rect.height), "", 
 		"", button_normal, color, UIWidget.Pivot.Center, atlas, font, nextDepth++ );
 		
-		UISprite normalSprite = go.GetComponent<UISprite>();
+		UISprite normalSprite = go.GetComponentInChildren<UISprite>();
 		if( normalSprite == null )
 			return null;
 

@@ -61,6 +61,9 @@ namespace Services.CardGame
             }
 
             var glboards = GetGlobalLeaderboards(gs);
+            if (glboards == null) {
+                return null;
+            }
 
             foreach (var glboard in glboards) {
                 if (glboard.LeaderboardId == id) {
