@@ -65,7 +65,7 @@ public class LeaderboardSubcategoryHandler : PageScreenHandler {
             var cgl = boards[StartPos + j];
             var lt = gd.GetLeaderboardType(cgl.CardLeaderboardTypeId);
             var mine = lbService.GetMyLeaderboardById(gs, cgl.Id, lt.IsSeasonal ? gd.SeasonId : 0);
-            var leader = lbService.GetGlobalLeaderboards(gs) == null ? null : lbService.GetGlobalLeaderboard(gs, cgl.Id);
+            var leader = lbService.GetGlobalLeaderboard(gs, cgl.Id);
 
             float textYcurr = textXstart - heightPerText * j;
             uigen.Create(gs, "Sprite", listContainer, "BG" + j, new Rect(0, textYcurr - heightPerText/2, width + 2 * scale, heightPerText + 1 * scale), string.Empty, string.Empty, "LeaderboardBG", default(Color), UIWidget.Pivot.Center, string.Empty, string.Empty);
