@@ -39,7 +39,7 @@ namespace Domain.CardGame
         /// <summary>
         /// How to interperet Score:
         /// 
-        /// GamesPlayed * ScinorePerGameControlCardValue (CardGameLeaderboard, bCalculateWithPoints)
+        /// GamesPlayed * ScorePerGameControlCardValue (CardGameLeaderboard, bCalculateWithPoints)
         /// +
         /// Val1 * ScorePerVal1ControlCardValue (bCalculate1st) +
         /// Val2 * ScorePerVal2ControlCardValue (bCalculate2nd)
