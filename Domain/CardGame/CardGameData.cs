@@ -121,7 +121,6 @@ namespace Domain.CardGame
         /// <returns></returns>
         public int GetSeasonID()
         {
-            DateTime start = Convert.ToDateTime("2013-10-01");
             DateTime now = DateTime.Now;
             int sid = 0;
             if (now.Month >= 1 && now.Month <= 3)
