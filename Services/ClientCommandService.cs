@@ -5,7 +5,6 @@ using Domain;
 using Domain.CardGame;
 using System.IO;
 using System.Collections.Generic;
-using Domain.CardGame;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 
@@ -64,11 +63,6 @@ namespace Services
             {
                 TrySendCommands(gs);
                 return;
-            }
-            string msg = "";
-            foreach (Result res in results)
-            {
-                msg = msg + " " + res.Name;
             }
             gs.Dispatch("Log", "GotResults: " + (++times) + ": [" + results.Count + "]");
             try
@@ -254,10 +248,9 @@ namespace Services
 
             string data = CommandUtils.SerializeCommands(commands);
             byte[] dataBytes = System.Text.Encoding.ASCII.GetBytes(data); 
-            String EncodedStr = Convert.ToBase64String(dataBytes);
-            int encodedLen = EncodedStr.Length;
+            String encodedData = Convert.ToBase64String(dataBytes);
 
-            URL = URL + "?Data=" + EncodedStr;
+            URL = URL + "?Data=" + encodedData;
 
             IGameCenterService gcs = gs.fact.GetInstance<IGameCenterService>();
             string gcid = gcs.GetId(gs);

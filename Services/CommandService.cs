@@ -54,7 +54,7 @@ namespace Services {
             }
         }
 
-        string[] paramNames = new string[] { "GameState", "Command" };
+        string[] paramTypeNames = new string[] { "GameState", "Command" };
 
         public bool okMethodInfo(MethodInfo info, bool checkName) {
             if (info == null) {
@@ -71,13 +71,13 @@ namespace Services {
             if (info.ReturnType.Name != "Result") {
                 return false;
             }
-            ParameterInfo[] todo = info.GetParameters();
+            ParameterInfo[] parameters = info.GetParameters();
             bool allOk = true;
-            if (todo.Length != paramNames.Length) {
+            if (parameters.Length != paramTypeNames.Length) {
                 allOk = false;
             } else {
-                for (var i = 0; i < todo.Length; i++) {
-                    if (todo[i].ParameterType.Name != paramNames[i]) {
+                for (var i = 0; i < parameters.Length; i++) {
+                    if (parameters[i].ParameterType.Name != paramTypeNames[i]) {
                         allOk = false;
                         break;
                     }

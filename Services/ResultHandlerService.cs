@@ -28,8 +28,8 @@ namespace Services
             foreach (Type type in typelist)
             {
                 if (!type.IsClass) continue;
-                Type res = type.GetInterface("IResultHandler");
-                if (res != null)
+                Type handlerInterface = type.GetInterface("IResultHandler");
+                if (handlerInterface != null)
                 {
                     IResultHandler handler = null;
                     try

@@ -21,9 +21,7 @@ namespace Services
 
         public virtual object GetScreen(GameState gs, string name)
         {
-
-            object res = FindObjectByName(gs, name);
-            return res;
+            return FindObjectByName(gs, name);
         }
 
         public virtual IList<string> GetNeverRemoveList(GameState gs)
@@ -46,9 +44,9 @@ namespace Services
             if (screenlist != null && screenlist.Count > 0) return;
             screenlist = new Dictionary<string, T>();
             IList<FieldInfo> fields = new List<FieldInfo>();
-            Type thisType = typeof(ScreenList);
-            if (thisType == null) return;
-            FieldInfo[] publicFields = thisType.GetFields(BindingFlags.FlattenHierarchy |
+            Type screenListType = typeof(ScreenList);
+            if (screenListType == null) return;
+            FieldInfo[] publicFields = screenListType.GetFields(BindingFlags.FlattenHierarchy |
                                 BindingFlags.Static | BindingFlags.Public);
             foreach (FieldInfo field in publicFields)
                 if (field.IsLiteral && !field.IsInitOnly) fields.Add(field);
@@ -64,7 +62,7 @@ namespace Services
                     if (val == null) continue;
                     string name = val.ToString();
                     bool found = false;
-                    foreach (string blah in noScreens) if (blah == name) { found = true; break; }
+                    foreach (string noScreen in noScreens) if (noScreen == name) { found = true; break; }
                     if (found) continue;
                     T obj = FindObjectByName(gs, name);
                     if (obj == null) continue;
@@ -88,7 +86,7 @@ namespace Services
             SetupScreens(gs);
             if (currentScreens == null) return;
 
-            List<T> screens = new List<T>((IList<T>)(currentScreens));
+            List<T> screens = new List<T>(currentScreens);
             for (int i = 0; i < screens.Count; i++)
             {
                 if (leavetop && i >= screens.Count - 2) break;

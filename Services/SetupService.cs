@@ -80,9 +80,9 @@ namespace Services
             string game = settings.Find("GamePrefix");
             if (String.IsNullOrEmpty(game)) return null;
 
-            string studio = game + "SetupService";
+            string setupTypeName = game + "SetupService";
 
-            if (this.GetType().FullName.IndexOf("ServicesLatest") >= 0) studio = game + "ServerSetupService";
+            if (this.GetType().FullName.IndexOf("ServicesLatest") >= 0) setupTypeName = game + "ServerSetupService";
 
             Type[] typelist = null;
             try
@@ -97,7 +97,7 @@ namespace Services
             foreach (Type type in typelist)
             {
                 if (!type.IsClass) continue;
-                if (type.Name == studio)
+                if (type.Name == setupTypeName)
                 {
                     found = type;
                     break;

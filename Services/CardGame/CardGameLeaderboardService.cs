@@ -121,14 +121,14 @@ namespace Services.CardGame
                 if (type.FullName.IndexOf(targetNamespace) >= 0) {
                     var iface = type.GetInterface("ILeaderboardUpdater");
                     if (iface != null) {
-                        var counter = Activator.CreateInstance(type) as ILeaderboardUpdater;
-                        if (counter != null) {
-                            var lt = data.GetLeaderboardType(counter.GetLeaderboardTypeId());
+                        var updater = Activator.CreateInstance(type) as ILeaderboardUpdater;
+                        if (updater != null) {
+                            var lt = data.GetLeaderboardType(updater.GetLeaderboardTypeId());
                             if (lt != null) {
                                 if (dict.ContainsKey(lt.Id)) {
                                     dict.Remove(lt.Id);
                                 }
-                                dict[lt.Id] = counter;
+                                dict[lt.Id] = updater;
                             }
                         }
                     }

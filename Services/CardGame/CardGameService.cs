@@ -200,8 +200,8 @@ namespace Services.CardGame
                 rep.Save(ccg);
             }
             // Update user stats and leaderboard too:
-            var igs = gs.fact.GetInstance<ICardGameLeaderboardService>();
-            igs.UpdateLeaderboardsAfterGame(gs, game);
+            var leaderboardService = gs.fact.GetInstance<ICardGameLeaderboardService>();
+            leaderboardService.UpdateLeaderboardsAfterGame(gs, game);
 
             // Send 'CompletedCardGame' in result set.
             if (gs.rs != null) {
@@ -354,13 +354,12 @@ namespace Services.CardGame
             if (card == null || basePoints < 1 || count < 1) {
                 return null;
             }
-            var cs = new CardScore() { 
+            return new CardScore() { 
                 BasePoints = basePoints, 
                 Count = count, 
                 TotalPoints = basePoints * count, 
                 CardScoreTypeId = scoreTypeId,
                 Reason = reason };
-            return cs;
         }
     }
 }

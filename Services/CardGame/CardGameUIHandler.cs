@@ -293,7 +293,7 @@ namespace Services.CardGame {
 			if (maxSeconds < 3) {
 				maxSeconds = 3;
 			}
-			int secs = (int)(maxSeconds - reductions);
+			int secs = maxSeconds - reductions;
 			if (secs < minSeconds) {
 				secs = minSeconds;
 			}

@@ -79,8 +79,7 @@ namespace Services.CardGame {
 		}
 
         public ICardGameUserRepository GetUserRepository(GameState gs) {
-            ICardGameUserRepository userRep = gs.repoFact.Find<CardGameUser>() as ICardGameUserRepository;
-            return userRep;
+            return gs.repoFact.Find<CardGameUser>() as ICardGameUserRepository;
         }
 
 		public virtual string PasswordError(GameState gs, string password) {

@@ -1,7 +1,6 @@
 using Common;
 using Domain;
 using Domain.CardGame;
-using Domain.CardGame;
 
 namespace Services.Commands
 {
@@ -26,10 +25,10 @@ namespace Services.Commands
 			if ( res == null ) {
 				return false;
 			}
-			Card dr = res.Data as Card;
-			if ( dr != null && res.Ok ) {
+			Card card = res.Data as Card;
+			if ( card != null && res.Ok ) {
 				Services.CardGame.CardGameUIHandler cgh = gs.fact.GetInstance<Services.CardGame.CardGameUIHandler>();
-				cgh.OnDownloadCard( gs, dr );
+				cgh.OnDownloadCard( gs, card );
 			}
 			else {
 				gs.game = null;

@@ -1,7 +1,6 @@
 using Common;
 using Domain;
 using Domain.CardGame;
-using Domain.CardGame;
 
 namespace Services.Commands
 {
@@ -23,14 +22,14 @@ namespace Services.Commands
 			if ( gs == null || gs.settings == null || res == null || !res.Ok ) {
 				return false;
 			}
-			GameData dr = res.Data as GameData;
-			if ( dr == null ) {
+			GameData gameData = res.Data as GameData;
+			if ( gameData == null ) {
 				return false;
 			}
 
-			gs.data = dr;
+			gs.data = gameData;
 			IGameDataService gds = gs.fact.GetInstance<IGameDataService>();
-			gds.SaveGameData( dr, gs.repoFact, gs.settings );
+			gds.SaveGameData( gameData, gs.repoFact, gs.settings );
 
 			gds.PreloadContent( gs );
 

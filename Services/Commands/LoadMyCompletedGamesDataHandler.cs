@@ -2,7 +2,6 @@ using Common;
 using Domain;
 using Domain.CardGame;
 using System.Collections.Generic;
-using Domain.CardGame;
 
 namespace Services.Commands
 {

@@ -1,7 +1,6 @@
 using Common;
 using Domain;
 using Domain.CardGame;
-using Domain.CardGame;
 
 namespace Services.Commands
 {

@@ -1,7 +1,6 @@
 using Common;
 using Domain;
 using Domain.CardGame;
-using Domain.CardGame;
 
 namespace Services.Commands
 {
@@ -23,8 +22,8 @@ namespace Services.Commands
 			if ( gs == null || gs.settings == null || gs.fact == null || res == null || !res.Ok ) {
 				return false;
 			} 
-			Card dr = res.Data as Card;
-			if ( dr != null ) {
+			Card card = res.Data as Card;
+			if ( card != null ) {
 				return true;
 			}
 			else {

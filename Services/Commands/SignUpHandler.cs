@@ -2,7 +2,6 @@ using System;
 using Common;
 using Domain;
 using Domain.CardGame;
-using Domain.CardGame;
 
 namespace Services.Commands
 {

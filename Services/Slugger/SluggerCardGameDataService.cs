@@ -114,8 +114,7 @@ namespace Services.Slugger
             news = news.Replace("\n", "");
             news = news.Replace("\r", "");
 
-            string newText = "";
-            newText = StrUtils.InsertCharAtIntervals(news, 170, ' ', '\n');
+            string newText = StrUtils.InsertCharAtIntervals(news, 170, ' ', '\n');
 
             //Add in empty lines
             newText = StrUtils.ReplaceAll(newText, "\n", "\r\n\r\n");
@@ -125,8 +124,6 @@ namespace Services.Slugger
 
         private void AddHelpText(CardGameData data)
         {
-            NothingService nsvc = new NothingService();
-
             if (data == null)
                 return;
 

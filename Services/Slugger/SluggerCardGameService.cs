@@ -58,9 +58,7 @@ namespace Services.Slugger
 				}
 			}
 	
-			string res = gs.settings.Find(gs.settings.Find("Env") + gs.settings.Find("NetworkName") + "ArtBase") + "/i/" + folder + id + ".png";
-			
-			return res;
+			return gs.settings.Find(gs.settings.Find("Env") + gs.settings.Find("NetworkName") + "ArtBase") + "/i/" + folder + id + ".png";
 		}
 		
 		public override string GetCardURL(GameState gs, SportsCardGame game, Card card, string imageSize = "", int cardImageType = 1)
@@ -73,18 +71,15 @@ namespace Services.Slugger
 		
 			if (cardImageType == 3)
 			{
-				url = CreateCardImageURL(gs, card.ImageUnmasked, "s/");
-				return url;
+				return CreateCardImageURL(gs, card.ImageUnmasked, "s/");
 			}
 
 			if (cardImageType == 2)
 			{
-				url = CreateCardImageURL(gs, card.ImageHolster, imageSize);
-				return url;
+				return CreateCardImageURL(gs, card.ImageHolster, imageSize);
 			}
 			
-			url = CreateCardImageURL(gs, card.ImageMasked, imageSize);
-			return url;
+			return CreateCardImageURL(gs, card.ImageMasked, imageSize);
 		}
 
 		public string[] CreateRunnerArray()
@@ -482,9 +477,7 @@ namespace Services.Slugger
 			
 			#region Build Status String
 
-			string destCardStatus = "";
-			
-			destCardStatus = status.Outs + " " + status.Inning + " " + status.Runs;
+			string destCardStatus = status.Outs + " " + status.Inning + " " + status.Runs;
 			
 			if (status.Runners != null)
 			{
@@ -499,8 +492,7 @@ namespace Services.Slugger
 					destCardStatus += " " + line;
 				}
 			}
-			string line2 = destCardStatus + " " + status.AtBats + " " + status.Hits + " " + status.BaseHits + " ";
-			destCardStatus = line2 + status.Doubles + " " + status.Triples + " " + status.HomeRuns;
+			destCardStatus = destCardStatus + " " + status.AtBats + " " + status.Hits + " " + status.BaseHits + " " + status.Doubles + " " + status.Triples + " " + status.HomeRuns;
 
 			#endregion // Build Status String
 			
@@ -584,7 +576,7 @@ namespace Services.Slugger
 			sccg.GrandSlams = this.GetCount(gs, game, "GrandSlams");
 			sccg.Hits = this.GetCount(gs, game, "Hits");
 			sccg.HomeRuns = this.GetCount(gs, game, "HomeRun");
-			((CompletedCardGame)sccg).Points = this.GetCount(gs, game, "Points");
+			sccg.Points = this.GetCount(gs, game, "Points");
 			sccg.Runs = this.GetCount(gs, game, "Runs");
 			sccg.Triples = this.GetCount(gs, game, "Triple");
 		}
@@ -611,10 +603,10 @@ namespace Services.Slugger
 		
 		public string[] GetRunners(GameState gs, SportsCardGame game, Card card)
 		{
-			string[] rr = CreateRunnerArray();
+			string[] runners = CreateRunnerArray();
 			if (card == null)
 			{
-				return rr;
+				return runners;
 			}
 			
 			// Read from card.StatusAfterCard
@@ -624,7 +616,7 @@ namespace Services.Slugger
 				return status.Runners;
 			}
 
-			return rr;
+			return runners;
 		}
 		
 		public bool IsGrandSlamAtPosition(GameState gs, SportsCardGame game, int pos)

@@ -21,12 +21,12 @@ namespace Services.Slugger.Leaderboards
             int atbats = igs.GetCount(gs, game, "AtBats");
             if (atbats < 1) return;
 
-            double newi = (1.0 * hits) / atbats;
-            if (newi > ul.Score)
+            double battingAverage = (1.0 * hits) / atbats;
+            if (battingAverage > ul.Score)
             {
                 ul.Val1 = hits;
                 ul.Val2 = atbats;
-                ul.Score = newi;
+                ul.Score = battingAverage;
             }
         }
     }
@@ -52,8 +52,8 @@ namespace Services.Slugger.Leaderboards
             ul.Val2 += atbats;
             if (ul.Val2 < 1) return;
 
-            double newi = (1.0 * ul.Val1) / ul.Val2;
-            ul.Score = newi;
+            double battingAverage = (1.0 * ul.Val1) / ul.Val2;
+            ul.Score = battingAverage;
         }
     }
 
@@ -78,8 +78,8 @@ namespace Services.Slugger.Leaderboards
             ul.Val2 += atbats;
             if (ul.Val2 < 1) return;
 
-            double newi = (1.0 * ul.Val1) / ul.Val2;
-            ul.Score = newi;
+            double battingAverage = (1.0 * ul.Val1) / ul.Val2;
+            ul.Score = battingAverage;
         }
     }
 

@@ -23,19 +23,19 @@ namespace Services.Slugger.Leaderboards
 			ul.GamesPlayed ++;
 
 			SluggingTotalCalculator stc = new SluggingTotalCalculator();
-			int myCalcVal = stc.GetSluggingTotal(gs, game, igs);
+			int totalBases = stc.GetSluggingTotal(gs, game, igs);
 			
 			int totalAB = igs.GetCount(gs, game, "AtBats");
 			if (totalAB < 1)
 				return;
 
-			double myPerfScore = 1.0 * myCalcVal / totalAB;
+			double sluggingPercent = 1.0 * totalBases / totalAB;
 
-			if (myPerfScore > ul.Score)
+			if (sluggingPercent > ul.Score)
 			{
-				ul.Val1 = myCalcVal;
+				ul.Val1 = totalBases;
 				ul.Val2 = totalAB;
-				ul.Score = myPerfScore;
+				ul.Score = sluggingPercent;
 			}
 		}
 
@@ -60,18 +60,18 @@ namespace Services.Slugger.Leaderboards
 			ul.GamesPlayed ++;
 
 			SluggingTotalCalculator stc = new SluggingTotalCalculator();
-			int myCalcVal = stc.GetSluggingTotal(gs, game, igs);
+			int totalBases = stc.GetSluggingTotal(gs, game, igs);
 
 			int totalAB = igs.GetCount(gs, game, "AtBats");
 
-			ul.Val1 += myCalcVal;
+			ul.Val1 += totalBases;
 			ul.Val2 += totalAB;
 
 			if (ul.Val2 < 1)
 				return;
 
-			double myPerfScore = 1.0 * ul.Val1 / ul.Val2;
-			ul.Score = myPerfScore;
+			double sluggingPercent = 1.0 * ul.Val1 / ul.Val2;
+			ul.Score = sluggingPercent;
 		}
 
 		#endregion
@@ -95,18 +95,18 @@ namespace Services.Slugger.Leaderboards
 			ul.GamesPlayed ++;
 
 			SluggingTotalCalculator stc = new SluggingTotalCalculator();
-			int myCalcVal = stc.GetSluggingTotal(gs, game, igs);
+			int totalBases = stc.GetSluggingTotal(gs, game, igs);
 
 			int totalAB = igs.GetCount(gs, game, "AtBats");
 
-			ul.Val1 += myCalcVal;
+			ul.Val1 += totalBases;
 			ul.Val2 += totalAB;
 
 			if (ul.Val2 < 1)
 				return;
 
-			double myPerfScore = 1.0 * ul.Val1 / ul.Val2;
-			ul.Score = myPerfScore;
+			double sluggingPercent = 1.0 * ul.Val1 / ul.Val2;
+			ul.Score = sluggingPercent;
 		}
 
 		#endregion
@@ -129,9 +129,7 @@ namespace Services.Slugger.Leaderboards
 			int triples = igs.GetCount(gs, game, "Triple");
 			int homers = igs.GetCount(gs, game, "HomeRun");
 
-			int tot = singles + doubles*2 + triples*3 + homers*4;
-
-			return tot;
+			return singles + doubles*2 + triples*3 + homers*4;
 		}
 
 	}

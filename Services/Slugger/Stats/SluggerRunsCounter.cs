@@ -30,8 +30,7 @@ namespace Services.Slugger.Stats
 			}
 
 			// get info from Card.StatusAfterCard
-			int runs = cgs.GetRuns(gs, game, game.Cards[game.Cards.Count - 1]);
-			return runs;
+			return cgs.GetRuns(gs, game, game.Cards[game.Cards.Count - 1]);
 		}
 	}
 }
