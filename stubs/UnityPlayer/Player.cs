@@ -49,7 +49,7 @@ namespace UnityPlayer
             Engine.RegisterLayer("ScoreboardLayer");
             Engine.RegisterLayer("CardQuestionsLayer");
             Engine.SetScreenSize(320, 480);
-            Engine.ResourcesFolder = Path.Combine(FindRoot(), "002_Assets", "src", "Assets", "Resources");
+            Engine.ResourcesFolder = Path.Combine(FindRoot(), "Assets", "Resources");
             Engine.PlayerPrefsFile = prefsFile;
 
             Type loader = typeof(InitProject).Assembly.GetType("Slugger" + (env == "Test" || env == "Live" ? env : "Dev") + "Load");

@@ -2,7 +2,6 @@ using System;
 using Domain;
 using Domain.CardGame;
 using UnityEngine;
-using UI;
 
 public class BaseUIGen
 {

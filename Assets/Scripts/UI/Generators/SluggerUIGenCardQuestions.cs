@@ -4,7 +4,6 @@ using UnityEngine;
 
 using Domain.CardGame;
 
-using UI;
 
 public class SluggerUIGenCardQuestions : BaseUIGen
 {
