@@ -44,8 +44,8 @@ public class CompletedGamesScreenHandler : PageScreenHandler {
         float scale = UITools.SC(gs);
         float textSize = 14 * scale;
         float heightPerText = 72 * scale;
-        float textYstart = PanelRect.x;
-        float textXstart = PanelRect.y + PanelRect.height/2 - 3 * scale;
+        float textX = PanelRect.x;
+        float textTopY = PanelRect.y + PanelRect.height/2 - 3 * scale;
         float width = uiWidth * 0.95f;
         var listContainer = GameObjectUtils.FindChild(container, "ListContainer");
         if (listContainer == null) {
@@ -81,7 +81,7 @@ public class CompletedGamesScreenHandler : PageScreenHandler {
             }
             i++;
 
-            float textYcurr = textXstart - heightPerText * j;
+            float textYcurr = textTopY - heightPerText * j;
             var txtInfo = string.Empty;
             var gt = gd.GetGameType(sg.GameTypeId);
             if (gt == null) {
@@ -103,7 +103,7 @@ public class CompletedGamesScreenHandler : PageScreenHandler {
             lvlTxt = lvlTxt + sg.FinishDate.Month + "/";
             lvlTxt = lvlTxt + sg.FinishDate.Day + "/";
             lvlTxt += sg.FinishDate.Year;
-            button = uigen.Create(gs, "Label", listContainer, "Name" + j, new Rect(textYstart, textYcurr, width, heightPerText), txtInfo, string.Empty, string.Empty, default(Color), UIWidget.Pivot.Center, string.Empty, string.Empty);
+            button = uigen.Create(gs, "Label", listContainer, "Name" + j, new Rect(textX, textYcurr, width, heightPerText), txtInfo, string.Empty, string.Empty, default(Color), UIWidget.Pivot.Center, string.Empty, string.Empty);
             ulb = GameObjectUtils.GetComponentNamed<UILabel>(button, "Name" + j);
             if (ulb != null) {
                 ulb.shrinkToFit = false;
@@ -113,7 +113,7 @@ public class CompletedGamesScreenHandler : PageScreenHandler {
             }
 
             // Date
-            button = uigen.Create(gs, "Label", listContainer, "Date" + j, new Rect(textYstart, textYcurr - textSize - 5 * scale , width, heightPerText), lvlTxt, string.Empty, string.Empty, default(Color), UIWidget.Pivot.Center, string.Empty, string.Empty);
+            button = uigen.Create(gs, "Label", listContainer, "Date" + j, new Rect(textX, textYcurr - textSize - 5 * scale , width, heightPerText), lvlTxt, string.Empty, string.Empty, default(Color), UIWidget.Pivot.Center, string.Empty, string.Empty);
             ulb = GameObjectUtils.GetComponentNamed<UILabel>(button, "Date" + j);
             if (ulb != null) {
                 ulb.shrinkToFit = false;
@@ -126,25 +126,25 @@ public class CompletedGamesScreenHandler : PageScreenHandler {
             float startY = textYcurr - textSize * 2 - 5 * scale;
             float heightPerLine = heightPerText;
             float textXstartLocal = uiWidth * 0.23f;
-            textYstart = 0;
+            textX = 0;
             if (scale <= 1) {
                 textXstartLocal = uiWidth * .20f;
             }
 
-            button = AddScoreLabel(gs, listContainer, "Points" + j, new Rect(textYstart - textXstartLocal, startY, sideSize, heightPerLine), " Points: " + sg.Points.PrintCommaValue());
-            button = AddScoreLabel(gs, listContainer, "Runs" + j, new Rect(textYstart + textXstartLocal , startY, sideSize, heightPerLine), "Runs: " + sg.Runs);
+            button = AddScoreLabel(gs, listContainer, "Points" + j, new Rect(textX - textXstartLocal, startY, sideSize, heightPerLine), " Points: " + sg.Points.PrintCommaValue());
+            button = AddScoreLabel(gs, listContainer, "Runs" + j, new Rect(textX + textXstartLocal , startY, sideSize, heightPerLine), "Runs: " + sg.Runs);
             startY -= textSize;
-            textYstart += (0.01f * uiWidth);
-            button = AddScoreLabel(gs, listContainer, "HomeRuns" + j, new Rect(textYstart - textXstartLocal, startY, sideSize, heightPerLine), "Home Runs: " + sg.HomeRuns);
+            textX += (0.01f * uiWidth);
+            button = AddScoreLabel(gs, listContainer, "HomeRuns" + j, new Rect(textX - textXstartLocal, startY, sideSize, heightPerLine), "Home Runs: " + sg.HomeRuns);
             var battingAvg = 0.0;
             if (sg.Batters > 0) {
                 battingAvg = (1.0 * sg.Hits) / sg.Batters;
             }
             var battingAvgTxt = battingAvg.ShowDecimalPlaces(3);
-            button = AddScoreLabel(gs, listContainer, "BattingAvg" + j, new Rect(textYstart + textXstartLocal, startY , sideSize, heightPerLine), "Batting Avg.: " + battingAvgTxt);
+            button = AddScoreLabel(gs, listContainer, "BattingAvg" + j, new Rect(textX + textXstartLocal, startY , sideSize, heightPerLine), "Batting Avg.: " + battingAvgTxt);
 
             j++;
-            textYcurr = textXstart - heightPerText * j;
+            textYcurr = textTopY - heightPerText * j;
         }
 
         ShowPrevNextButtons();

@@ -58,7 +58,7 @@ public class LeaderboardSubcategoryHandler : PageScreenHandler {
         float textSize = 14 * scale;
         float heightPerText = 72 * scale;
         float width = uiWidth * 0.95f;
-        float textXstart = PanelRect.y + PanelRect.height/2 - 3 * scale;
+        float textTopY = PanelRect.y + PanelRect.height/2 - 3 * scale;
         float sideX = uiWidth * 0.23f;
 
         for (int j = 0; j < NumPerPage && StartPos + j < MaxNum; j++) {
@@ -67,7 +67,7 @@ public class LeaderboardSubcategoryHandler : PageScreenHandler {
             var mine = lbService.GetMyLeaderboardById(gs, cgl.Id, lt.IsSeasonal ? gd.SeasonId : 0);
             var leader = lbService.GetGlobalLeaderboard(gs, cgl.Id);
 
-            float textYcurr = textXstart - heightPerText * j;
+            float textYcurr = textTopY - heightPerText * j;
             uigen.Create(gs, "Sprite", listContainer, "BG" + j, new Rect(0, textYcurr - heightPerText/2, width + 2 * scale, heightPerText + 1 * scale), string.Empty, string.Empty, "LeaderboardBG", default(Color), UIWidget.Pivot.Center, string.Empty, string.Empty);
             textYcurr -= 13;
             AddLabel(listContainer, "Name" + j, new Rect(PanelRect.x, textYcurr, width, heightPerText), lt.Name, UIWidget.Pivot.Center);

@@ -78,7 +78,7 @@ public class UnityCardGameUIHandler : CardGameUIHandler
     // then load the results.
     public override void StartDownloadCardArt(GameState gs, SportsCardGame game, Card card)
     {
-        string tid = string.Empty;
+        string fullCardUrl = string.Empty;
         this.EverShownCard = true;
         if (gs == null || gs.fact == null)
         {
@@ -89,7 +89,7 @@ public class UnityCardGameUIHandler : CardGameUIHandler
 
         _fullCardImage = null;
 
-        IArtService aserv = gs.fact.GetInstance<IArtService>();
+        IArtService artService = gs.fact.GetInstance<IArtService>();
         this.DownloadCardId = card.Id;
         this.TimeoutCardId = card.Id;
 
@@ -101,30 +101,28 @@ public class UnityCardGameUIHandler : CardGameUIHandler
         }
 
         // Download (and cache) the full-sized card to show first
-        tid = cgs.GetCardURL(gs, game, card, UITools.CardImageSize(gs), 2); // fullsize
-        this.HolsterCardUrl = tid;
+        fullCardUrl = cgs.GetCardURL(gs, game, card, UITools.CardImageSize(gs), 2); // fullsize
+        this.HolsterCardUrl = fullCardUrl;
 
         this.MaskedCardUrl = cgs.GetCardURL(gs, game, card, UITools.CardImageSize(gs), 1);
-        aserv.DownloadArt(gs, tid, new OnDownloadHandler(OnDownloadFullCard));
+        artService.DownloadArt(gs, fullCardUrl, new OnDownloadHandler(OnDownloadFullCard));
         _downloadCard = card;
         this.StartDownloadCard = DateTime.UtcNow;
     }
 
     // Prevent card download hangs
-    IEnumerator DownloadTimeout(GameState gs, string tidIn)
+    IEnumerator DownloadTimeout(GameState gs, string cardId)
     {
-        if (string.IsNullOrEmpty(tidIn) || gs == null)
+        if (string.IsNullOrEmpty(cardId) || gs == null)
         {
             yield break;
         }
-
-        String tid = tidIn;
         DateTime startTime = DateTime.UtcNow;
         for (int i = 1; i < 20000; ++i)
         {
             TimeSpan diff = DateTime.UtcNow - startTime;
             double diffTime = diff.TotalSeconds;
-            if (tid != this.TimeoutCardId)
+            if (cardId != this.TimeoutCardId)
             {
                 // Someone else's timeout
                 yield break;
@@ -132,7 +130,7 @@ public class UnityCardGameUIHandler : CardGameUIHandler
             if (diffTime >= 30)
             {
                 // Timeout
-                ShowDownloadError(gs, "Download card image timeout " + tid);
+                ShowDownloadError(gs, "Download card image timeout " + cardId);
                 yield break;
             }
             yield return new WaitForSeconds(0.1f);
@@ -169,20 +167,20 @@ public class UnityCardGameUIHandler : CardGameUIHandler
 
         SportsCardGame game = gs.game;
 
-        int sw = GetMaxCardSize();
+        int maxCardSize = GetMaxCardSize();
 
         this.EverShownCard = true;
 
         ICardGameService cgs = gs.fact.GetInstance<ICardGameService>();
         // "Masked" meaning with whiteout overlay... adds white translucent whitish
         // area that is transparent around the edges
-        String url2 = cgs.GetCardURL(gs, game, _downloadCard, UITools.CardImageSize(gs), 1); // masked
+        String maskedUrl = cgs.GetCardURL(gs, game, _downloadCard, UITools.CardImageSize(gs), 1); // masked
 
         // Card download, load into CardImage object in query array
         UIDownloadTexture uiDownloadTexture =
             new UIDownloadTexture(gs, "CardQuestions", "CardImage",
-                        new Rect(0, (int)((int)(ScreenInfo.height / 2) * 0), (int)sw, (int)sw),
-                        url2, OnDownload);
+                        new Rect(0, 0, maxCardSize, maxCardSize),
+                        maskedUrl, OnDownload);
         if (uiDownloadTexture == null)
         {
             return;
@@ -195,12 +193,12 @@ public class UnityCardGameUIHandler : CardGameUIHandler
     // larger sizes.
     public int GetMaxCardSize()
     {
-        int sw = (int)(Math.Min((int)(ScreenInfo.height / 3), (ScreenInfo.width * 0.8)) / 10) * 10;
+        int maxCardSize = (int)(Math.Min((int)(ScreenInfo.height / 3), (ScreenInfo.width * 0.8)) / 10) * 10;
         if (ScreenInfo.width >= ScreenInfo.height * 0.9f)
         {
-            sw = (int)(ScreenInfo.height * 0.4 / 10) * 10;
+            maxCardSize = (int)(ScreenInfo.height * 0.4 / 10) * 10;
         }
-        return sw;
+        return maxCardSize;
     }
 
     // When the pitch begins, shrink the card image, it will fade out after a few seconds
@@ -338,34 +336,34 @@ public class UnityCardGameUIHandler : CardGameUIHandler
         List<Command> cmds = new List<Command>();
 
         CardGameUser user = gs.user;
-        Command cc = new Command();
-        cc.Name = CommandList.ClientError;
-        cc.SetVar("message", "Connection timeout");
+        Command cmd = new Command();
+        cmd.Name = CommandList.ClientError;
+        cmd.SetVar("message", "Connection timeout");
         if (user != null)
         {
-            cc.SetVar("userid", user.Id);
+            cmd.SetVar("userid", user.Id);
         }
-        cc.SetVar("reason", reason);
-        cc.SetVar("reason2", cardinfo);
-        cmds.Add(cc);
+        cmd.SetVar("reason", reason);
+        cmd.SetVar("reason2", cardinfo);
+        cmds.Add(cmd);
 
         if (gs != null && gs.game != null)
         {
             if (this.CurrentCard != null)
             {
-                cc = new Command();
-                cc.Name = CommandList.RemoveBadCard;
-                cc.SetVar("gameid", gs.game.Id);
-                cc.SetVar("cardid", this.CurrentCard.Id);
-                cc.SetVar("reason", reason);
-                cmds.Add(cc);
+                cmd = new Command();
+                cmd.Name = CommandList.RemoveBadCard;
+                cmd.SetVar("gameid", gs.game.Id);
+                cmd.SetVar("cardid", this.CurrentCard.Id);
+                cmd.SetVar("reason", reason);
+                cmds.Add(cmd);
                 cgs.RemoveBadCard(gs, gs.game, this.CurrentCard.Id);
             }
 
             Debug.Log("Clear game");
-            cc = new Command();
-            cc.Name = CommandList.LoadGame;
-            cmds.Add(cc);
+            cmd = new Command();
+            cmd.Name = CommandList.LoadGame;
+            cmds.Add(cmd);
         }
 
         ccs.GetData(gs, cmds);
@@ -404,20 +402,20 @@ public class UnityCardGameUIHandler : CardGameUIHandler
             return 1;
         }
 
-        int sw = GetMaxCardSize();
+        int maxCardSize = GetMaxCardSize();
 
-        int width2 = tex.width;
-        int height2 = tex.height;
+        int width = tex.width;
+        int height = tex.height;
         float scale = 1f;
-        if (width2 > sw || height2 > sw)
+        if (width > maxCardSize || height > maxCardSize)
         {
-            if (width2 > height2)
+            if (width > height)
             {
-                scale = (1f * sw) / width2;
+                scale = (1f * maxCardSize) / width;
             }
             else
             {
-                scale = (1f * sw) / height2;
+                scale = (1f * maxCardSize) / height;
             }
 
         }
@@ -437,7 +435,7 @@ public class UnityCardGameUIHandler : CardGameUIHandler
             }
             else
             {
-                uit.transform.localScale = new Vector3(width2 * scale, height2 * scale, 1);
+                uit.transform.localScale = new Vector3(width * scale, height * scale, 1);
             }
         }
 
@@ -448,7 +446,7 @@ public class UnityCardGameUIHandler : CardGameUIHandler
             float maskAlpha = GameObjectUtils.GetCardMaskAlpha(gs);
             mask.transform.localPosition = new Vector3(pos2.x, pos2.y, -310);
             mask.alpha = maskAlpha;
-            mask.transform.localScale = new Vector3(width2 * scale, height2 * scale, 1);
+            mask.transform.localScale = new Vector3(width * scale, height * scale, 1);
 
         }
 
@@ -489,10 +487,10 @@ public class UnityCardGameUIHandler : CardGameUIHandler
             resultType = "Single";
         }
 
-        GameObject par = GameObject.Find("UIRootCardQuestions");
-        if (par != null)
+        GameObject cardQuestionsRoot = GameObject.Find("UIRootCardQuestions");
+        if (cardQuestionsRoot != null)
         {
-            ResultImageHandler rih = par.GetComponentNamed<ResultImageHandler>(string.Empty);
+            ResultImageHandler rih = cardQuestionsRoot.GetComponentNamed<ResultImageHandler>(string.Empty);
             if (rih != null)
             {
                 rih.SetImage(resultType);
@@ -502,22 +500,22 @@ public class UnityCardGameUIHandler : CardGameUIHandler
         // Play a sound for the result
         if (!string.IsNullOrEmpty(resultType))
         {
-            IAudioService samp = gs.fact.GetInstance<IAudioService>();
+            IAudioService audioService = gs.fact.GetInstance<IAudioService>();
             if (resultType == "Out")
             {
-                samp.PlaySound(gs, "Failure");
+                audioService.PlaySound(gs, "Failure");
             }
             else if (resultType == "HomeRun")
             {
-                samp.PlaySound(gs, "BigCheer");
+                audioService.PlaySound(gs, "BigCheer");
             }
             else if (resultType == "Single")
             {
-                samp.PlaySound(gs, "CheerSolo");
+                audioService.PlaySound(gs, "CheerSolo");
             }
             else
             {
-                samp.PlaySound(gs, "SmallCheer");
+                audioService.PlaySound(gs, "SmallCheer");
             }
         }
 
@@ -755,25 +753,25 @@ public class UnityCardGameUIHandler : CardGameUIHandler
             prev = game.Cards[game.Cards.Count - 2];
         }
 
-        Services.Slugger.SluggerGameStatus sgs = scgs.ReadStatusData(gs, game, prev);
-        if (sgs == null)
+        Services.Slugger.SluggerGameStatus status = scgs.ReadStatusData(gs, game, prev);
+        if (status == null)
         {
-            sgs = new Services.Slugger.SluggerGameStatus();
+            status = new Services.Slugger.SluggerGameStatus();
         }
 
         if (prev == null)
         {
-            sgs.Runners = scgs.CreateRunnerArray();
+            status.Runners = scgs.CreateRunnerArray();
         }
 
         int baseHits = 0;
-        string result2 = card.Result;
-        if (result2 == "BaseHit") { baseHits = 1; }
-        else if (result2 == "Double") { baseHits = 2; }
-        else if (result2 == "Triple") { baseHits = 3; }
-        else if (result2 == "HomeRun") { baseHits = 4; }
+        string result = card.Result;
+        if (result == "BaseHit") { baseHits = 1; }
+        else if (result == "Double") { baseHits = 2; }
+        else if (result == "Triple") { baseHits = 3; }
+        else if (result == "HomeRun") { baseHits = 4; }
 
-        if (sgs.Outs == 2 && baseHits < 1)
+        if (status.Outs == 2 && baseHits < 1)
         {
             // Clear bases - previous inning ended
             ClearBases(gs);
@@ -781,44 +779,44 @@ public class UnityCardGameUIHandler : CardGameUIHandler
         }
 
         if (sch == null) { return; }
-        string[] newRunners = scgs.GetShiftedRunners(sgs.Runners, baseHits, card.Id);
+        string[] newRunners = scgs.GetShiftedRunners(status.Runners, baseHits, card.Id);
         if (newRunners == null || newRunners.Length < sch.GetMaxPos())
         {
             return;
         }
 
-        Card card2 = null;
+        Card runnerCard = null;
         if (instantShow)
         {
             // Add card objects
             for (int i = 0; i < sch.GetMaxPos(); i++)
             {
-                card2 = game.GetCardById(newRunners[i]);
-                if (card2 == null)
+                runnerCard = game.GetCardById(newRunners[i]);
+                if (runnerCard == null)
                 {
                     continue;
                 }
-                sch.ShowCard(gs, game, card2, i + 1);
+                sch.ShowCard(gs, game, runnerCard, i + 1);
             }
         }
         else
         {
             for (int i = 0; i < newRunners.Length; i++)
             {
-                card2 = game.GetCardById(newRunners[i]);
-                if (card2 == null)
+                runnerCard = game.GetCardById(newRunners[i]);
+                if (runnerCard == null)
                 {
                     continue;
                 }
                 int pos = Math.Min(i + 1, sch.GetMaxPos());
-                if (card2.Id == card.Id)
+                if (runnerCard.Id == card.Id)
                 {
-                    sch.ShowCard(gs, game, card2, 0); // At batter's box
-                    sch.MoveCardTo(card2, i + 1); // away from batter's box
+                    sch.ShowCard(gs, game, runnerCard, 0); // At batter's box
+                    sch.MoveCardTo(runnerCard, i + 1); // away from batter's box
                 }
                 else
                 {
-                    sch.MoveCardTo(card2, pos);
+                    sch.MoveCardTo(runnerCard, pos);
                 }
             }
         }

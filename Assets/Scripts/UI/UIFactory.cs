@@ -14,7 +14,7 @@ public class UIFactory
 //	------------------------------------------------------------
 	
 	/// <summary>
-	/// Create the specified widget (based on CodeName) in the appropriate real0m location
+	/// Create the specified widget (based on CodeName) in the appropriate location
 	/// </summary>
 	
 	public UnityEngine.GameObject Create (GameState gs, string widgetType, UnityEngine.GameObject parent, string name, UnityEngine.Rect rect, string txt = "", string components = "", string args = "", 
@@ -1070,8 +1070,8 @@ public class UIFactory
 		
 		float depth = -1f;
 		int mask = 1 << layer; 
-		bool enabled = true;
-		bool targets = true; 
+		bool clearColor = true;
+		bool addAudioListener = true; 
 
 		List<UnityEngine.Camera> cameras = UITools.FindInScene<UnityEngine.Camera>();
 		foreach( UnityEngine.Camera cam in cameras )
@@ -1081,10 +1081,10 @@ public class UIFactory
 				cam.cullingMask = cam.cullingMask & ~mask;
 
 			if( cam.enabled && NGUITools.GetActive(cam.gameObject) )
-				enabled = false;
+				clearColor = false;
 
 			if( cam.GetComponent<UnityEngine.AudioListener>() != null )  
-				targets = false;
+				addAudioListener = false;
 		}
 		
 		// Create a new camera for this game object, add the right components
@@ -1102,9 +1102,9 @@ public class UIFactory
 		uiCamera.farClipPlane = 2f;
 
 		if( cameras.Count > 0 )
-			uiCamera.clearFlags = enabled ? UnityEngine.CameraClearFlags.Skybox : UnityEngine.CameraClearFlags.Depth;
+			uiCamera.clearFlags = clearColor ? UnityEngine.CameraClearFlags.Skybox : UnityEngine.CameraClearFlags.Depth;
 		
-		if( targets )
+		if( addAudioListener )
 			uiCamera.gameObject.AddComponent<UnityEngine.AudioListener>();
 		
 		UICamera cam0 = uiCamera.gameObject.AddComponent<UICamera>();

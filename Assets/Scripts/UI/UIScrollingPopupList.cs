@@ -417,15 +417,15 @@ public class UIScrollingPopupList : BaseBehaviour
             int itemCount = items.Count;
             if (itemCount > MaxItemsShown)
                 itemCount = MaxItemsShown;
-            int ScrollBarWidgetHeight = (int)(itemCount * (fontSize + padding.y * 2));
+            int listHeight = (int)(itemCount * (fontSize + padding.y * 2));
 
             UIFactory factory = new UIFactory();
             mChild = new GameObject(name);
 
             if (myTrans == null || myTrans.parent == null) return;
             int popuphalfwidth = popupwidth / 2;
-            Rect PopupVideoSize = new Rect(popuphalfwidth, -ScrollBarWidgetHeight / 2 - 20, popupwidth, ScrollBarWidgetHeight);
-            mChild = factory.Create(gs, "ScrollPanel", myTrans.parent.gameObject, "Dropdown", PopupVideoSize, string.Empty, string.Empty, "vertical " + gs.settings.Find("UIDropdownBackgroundName") + " None", new Color(), UIWidget.Pivot.Center, string.Empty, string.Empty);
+            Rect popupRect = new Rect(popuphalfwidth, -listHeight / 2 - 20, popupwidth, listHeight);
+            mChild = factory.Create(gs, "ScrollPanel", myTrans.parent.gameObject, "Dropdown", popupRect, string.Empty, string.Empty, "vertical " + gs.settings.Find("UIDropdownBackgroundName") + " None", new Color(), UIWidget.Pivot.Center, string.Empty, string.Empty);
 
             if (parentObject != null)
             {
@@ -456,9 +456,9 @@ public class UIScrollingPopupList : BaseBehaviour
             if (hlsp == null) return;
             float hlspHeight = hlsp.inner.yMin - hlsp.outer.yMin;
             float fontHeight = fontSize;
-            float labelHeight = 0f;
+            float labelWidth = 0f;
             float y = -padding.y;
-            List<UILabel> removeList = new List<UILabel>();
+            List<UILabel> itemLabels = new List<UILabel>();
 
             // Add each item
             for (int i = 0, imax = items.Count; i < imax; ++i) {
@@ -477,12 +477,12 @@ public class UIScrollingPopupList : BaseBehaviour
                 lbl.lineWidth = (int)(popupwidth - padding.x - boundarySize.x);
 
                 lbl.MakePixelPerfect();
-                removeList.Add(lbl);
+                itemLabels.Add(lbl);
 
                 y -= fontHeight;
                 y -= padding.y;
 
-                labelHeight = Mathf.Max(labelHeight, lbl.relativeSize.x * fontHeight);
+                labelWidth = Mathf.Max(labelWidth, lbl.relativeSize.x * fontHeight);
                 UIEventListener listener = UIEventListener.Get(lbl.gameObject);
                 listener.onHover = OnItemHover;
                 listener.onPress = OnItemPress;
@@ -501,24 +501,24 @@ public class UIScrollingPopupList : BaseBehaviour
                 lbl.cachedTransform.localScale = new Vector3(fontHeight, fontHeight, 1f);
             }
 
-            labelHeight = Mathf.Max(labelHeight, bounds.size.x - (boundarySize.x + padding.x) * 2f);
-            Vector3 bc = new Vector3(labelHeight * 0.5f / fontHeight, -0.5f, 0f);
-            Vector3 bs = new Vector3(labelHeight / fontHeight, (fontHeight + padding.y) / fontHeight, 1f);
+            labelWidth = Mathf.Max(labelWidth, bounds.size.x - (boundarySize.x + padding.x) * 2f);
+            Vector3 bc = new Vector3(labelWidth * 0.5f / fontHeight, -0.5f, 0f);
+            Vector3 bs = new Vector3(labelWidth / fontHeight, (fontHeight + padding.y) / fontHeight, 1f);
 
-            for (int i = 0, imax = removeList.Count; i < imax; ++i)
+            for (int i = 0, imax = itemLabels.Count; i < imax; ++i)
             {
-                UILabel lbl = removeList[i];
+                UILabel lbl = itemLabels[i];
                 BoxCollider bb = NGUITools.AddWidgetCollider(lbl.gameObject);
                 bc.z = bb.center.z;
                 bb.center = bc;
                 bb.size = bs;
             }
 
-            labelHeight += (boundarySize.x + padding.x) * 2f;
+            labelWidth += (boundarySize.x + padding.x) * 2f;
             y -= boundarySize.y;
 
             // Scale highlight sprite
-            mHighlight.cachedTransform.localScale = new Vector3(labelHeight - (boundarySize.x + padding.x) * 2f + (hlsp.inner.xMin - hlsp.outer.xMin) * 2f, fontHeight + hlspHeight * 2, 1f);
+            mHighlight.cachedTransform.localScale = new Vector3(labelWidth - (boundarySize.x + padding.x) * 2f + (hlsp.inner.xMin - hlsp.outer.xMin) * 2f, fontHeight + hlspHeight * 2, 1f);
             mHighlight.transform.localScale = new Vector3(popupwidth, fontHeight + 4, 1);
 
             bool placeAbove = (position == Position.Above);

@@ -135,10 +135,10 @@ public class SluggerUIGenCardQuestions : BaseUIGen
 		x = firstButtonX;
 		for (int j = 0; j < names.Length; j++) {
 			network = names [j];
-			string sNetwork = network + "ButtonHandler";
+			string handlerName = network + "ButtonHandler";
 			go = uiFact.Create (gs, "Button", newUI, network + "Button",
 			                    new Rect (x, y, bWidth, bWidth),
-			                    string.Empty, sNetwork, network + "Button" + imgSuffix);
+			                    string.Empty, handlerName, network + "Button" + imgSuffix);
 			
 			if (go != null) {
 				Vector3 pos = go.transform.localPosition;
@@ -198,14 +198,14 @@ public class SluggerUIGenCardQuestions : BaseUIGen
 		float c = 0;
 		float r = 0;
 
-		float arrorWide = ScreenInfo.width / 4 + 3 * scale;
+		float answerColumnX = ScreenInfo.width / 4 + 3 * scale;
 		if (scale > 1) {
-			arrorWide = arrorWide - 12 * (scale - 1);
+			answerColumnX = answerColumnX - 12 * (scale - 1);
 		}
 
 		for (int i = 0; i < 4; i++) {
 			for (int j = 0; j < data.AnswersPerQuestion; j++) {
-				c = arrorWide;
+				c = answerColumnX;
 
 				// Anything that's odd goes on the right.
 				if (j % 2 == 1) {
@@ -317,7 +317,7 @@ public class SluggerUIGenCardQuestions : BaseUIGen
                     go = uiFact.Create(gs, "Sprite", newUI, name, pos,
                                           string.Empty, string.Empty, "CheckBoxBG");
 
-					float outlineDistance = 0.8f;
+					float labelScale = 0.8f;
 					name = UnityCardGameUIHandler.ResultsPrefix + j;
                     pos = new Rect(xShift, textY, textWidth, textHeight);
 
@@ -326,9 +326,9 @@ public class SluggerUIGenCardQuestions : BaseUIGen
 
 					label = GameObjectUtils.GetComponentNamed<UILabel>(go, name);
 					if (label != null) {
-						label.OverrideScale = outlineDistance;
+						label.OverrideScale = labelScale;
 						label.shrinkToFit = true;
-						label.lineWidth = (int)(label.lineWidth / (outlineDistance*outlineDistance));
+						label.lineWidth = (int)(label.lineWidth / (labelScale*labelScale));
 					}
 				}
 

@@ -47,23 +47,23 @@ public class SluggerUIGenLeaderboardSubcategories : BaseUIGen {
     // Theoretically, we should multiple by sc, but that would only work for
     // iPhone 6S Plus which is 1.625, since the original phones are 1.5 and 1.0.
     //   https://docs.unity3d.com/ScriptReference/UIRoot-scalingStyle.html
-    float buttonWidth = 0f;
-    float buttonHeight = 107f;
-    float buttonShiftY = 50f;
+    float buttonX = 0f;
+    float buttonWidth = 107f;
+    float buttonHeight = 50f;
     if (sc >= 1.4 && sc < 1.6) {
       // iPhone 6S Plus screen scale factor.
+      buttonWidth *= sc;
       buttonHeight *= sc;
-      buttonShiftY *= sc;
     } else if (sc > 1.0f) {
       // HiDPI.
-      buttonHeight = 214f;
-      buttonShiftY = 92f;
+      buttonWidth = 214f;
+      buttonHeight = 92f;
     }
     float buttonY = bgShiftY - bgHeight / 2.0f -
-        buttonShiftY / 2f + 4f * sc;
+        buttonHeight / 2f + 4f * sc;
     obj = factory.Create(gs, "Button", uiObj, "PrevButton",
-        new Rect(buttonWidth - width / 4f, buttonY,
-        buttonHeight, buttonShiftY), string.Empty, string.Empty,
+        new Rect(buttonX - width / 4f, buttonY,
+        buttonWidth, buttonHeight), string.Empty, string.Empty,
         "PrevButton" + UITools.GetButtonFileSuffix(gs),
         default(Color), UIWidget.Pivot.Center);
     if (obj != null) {
@@ -73,8 +73,8 @@ public class SluggerUIGenLeaderboardSubcategories : BaseUIGen {
     }
 
     obj = factory.Create(gs, "Button", uiObj, "NextButton",
-        new Rect(buttonWidth + width / 4f, buttonY,
-            buttonHeight, buttonShiftY), string.Empty, string.Empty,
+        new Rect(buttonX + width / 4f, buttonY,
+            buttonWidth, buttonHeight), string.Empty, string.Empty,
         "NextButton" + UITools.GetButtonFileSuffix(gs), default(Color), UIWidget.Pivot.Center);
     if (obj != null) {
       // Attach a ButtonPageHandler.

@@ -79,15 +79,15 @@ public class SluggerUIGenMainMenu : BaseUIGen {
     float imageX = -width / 2f + btnSize / 2f + 5f * sc;
     float imageY = topButtonY + 5f * sc;
     // Shrink the button within the height of the button.
-    float yShrink = btnSize / 4f + 15f * sc;
-    float w = width - (2f * yShrink) - (20f * sc);
+    float buttonX = btnSize / 4f + 15f * sc;
+    float w = width - (2f * buttonX) - (20f * sc);
     float h = this.GetButtonHeight(gs);
     // Vertical step between the buttons.
     float dy = -63f * sc;
 
     // New Game button.
     obj = factory.Create(gs, "Button", uiObj, "NewGameButton",
-        new Rect(yShrink, topButtonY, w, h),
+        new Rect(buttonX, topButtonY, w, h),
         "New Game", "ButtonScreenNameHandler");
     // Ball for highlight effect.
     obj = factory.Create(gs, "Sprite", uiObj, "NewGameBall",
@@ -99,7 +99,7 @@ public class SluggerUIGenMainMenu : BaseUIGen {
 
     // Completed games button.
     obj = factory.Create(gs, "Button", uiObj, "CompletedGamesButton",
-        new Rect(yShrink, topButtonY, w, h),
+        new Rect(buttonX, topButtonY, w, h),
         "Completed Games", "ButtonScreenNameHandler");
     // Ball for highlight effect.
     obj = factory.Create(gs, "Sprite", uiObj, "CompletedGamesBall",
@@ -110,7 +110,7 @@ public class SluggerUIGenMainMenu : BaseUIGen {
 
     // Leader board categories
     obj = factory.Create(gs, "Button", uiObj, "LeaderboardCategoriesButton",
-        new Rect(yShrink, topButtonY, w, h),
+        new Rect(buttonX, topButtonY, w, h),
         "Leader Boards", "ButtonScreenNameHandler");
     // Ball for highlight effect.
     obj = factory.Create(gs, "Sprite", uiObj, "LeaderboardCategoriesBall",

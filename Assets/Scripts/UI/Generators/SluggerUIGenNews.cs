@@ -44,23 +44,23 @@ public class SluggerUIGenNews : BaseUIGen {
     // Theoretically, we should multiple by sc, but that would only work for
     // iPhone 6S Plus which is 1.625, since the original phones are 1.5 and 1.0.
     //   https://docs.unity3d.com/ScriptReference/UIRoot-scalingStyle.html
-    float btnWidth = 0f;
-    float btnHeight = 107f;
-    float btnShiftY = 50f;
+    float btnX = 0f;
+    float btnWidth = 107f;
+    float btnHeight = 50f;
     if (sc >= 1.4 && sc < 1.6) {
       // iPhone 6S Plus screen scale factor.
+      btnWidth *= sc;
       btnHeight *= sc;
-      btnShiftY *= sc;
     } else if (sc > 1.0f) {
       // HiDPI.
-      btnHeight = 214f;
-      btnShiftY = 92f;
+      btnWidth = 214f;
+      btnHeight = 92f;
     }
     float btnY = bgShiftY - bgHeight / 2.0f -
-        btnShiftY / 2f + 4f * sc;
+        btnHeight / 2f + 4f * sc;
     obj = factory.Create(gs, "Button", uiObj, "PrevButton",
-        new Rect(btnWidth - width / 4f, btnY,
-        btnHeight, btnShiftY), string.Empty, string.Empty,
+        new Rect(btnX - width / 4f, btnY,
+        btnWidth, btnHeight), string.Empty, string.Empty,
         "PrevButton" + UITools.GetButtonFileSuffix(gs),
         default(Color), UIWidget.Pivot.Center);
     if (obj != null) {
@@ -70,8 +70,8 @@ public class SluggerUIGenNews : BaseUIGen {
     }
 
     obj = factory.Create(gs, "Button", uiObj, "NextButton",
-        new Rect(btnWidth + width / 4f, btnY,
-            btnHeight, btnShiftY), string.Empty, string.Empty,
+        new Rect(btnX + width / 4f, btnY,
+            btnWidth, btnHeight), string.Empty, string.Empty,
         "NextButton" + UITools.GetButtonFileSuffix(gs), default(Color), UIWidget.Pivot.Center);
     if (obj != null) {
       // Attach a ButtonPageHandler.
@@ -84,7 +84,7 @@ public class SluggerUIGenNews : BaseUIGen {
     handler.PanelRect = panelRect;
 
     // Add a "More News" button.
-    btnY -= btnShiftY;
+    btnY -= btnHeight;
     obj = factory.Create(gs,  "Button", uiObj, "NewsButton",
           new Rect(0f, btnY, width - 20f * sc, this.GetButtonHeight(gs)),
           "More News", "NewsButtonHandler");

@@ -44,7 +44,7 @@ public class SluggerUIGenScoreboard : BaseUIGen
 		float scale = UITools.SC(gs);
 		if (scale < 2f)
 			scale = 1f;
-		float textureSize = UITools.SC(gs);
+		float screenScale = UITools.SC(gs);
 		if (scale > 1f)
 		{
 			backgroundWidth  = 332f;
@@ -67,7 +67,7 @@ public class SluggerUIGenScoreboard : BaseUIGen
 			centerOffset += (6f * (scale - 1f));
 		
 		float pointsY  = 45f * scale + scoreBoardY;
-		float inningsY =  9f * scale + scoreBoardY;
+		float timeY =  9f * scale + scoreBoardY;
 		float rbAndOutsY = -47f * scale + scoreBoardY;
 		if (scale > 1f)
 			pointsY = pointsY + (11f * (scale - 1f));
@@ -79,13 +79,13 @@ public class SluggerUIGenScoreboard : BaseUIGen
 			return null;
 		#endregion
 		#region Innings / Outs;
-		c = factory.Create(gs, "Label", a, "TimeText", new Rect(0, inningsY, 100f * UITools.SC(gs), 50f * UITools.SC(gs)), ":00", "ScoreboardHandler");
+		c = factory.Create(gs, "Label", a, "TimeText", new Rect(0, timeY, 100f * UITools.SC(gs), 50f * UITools.SC(gs)), ":00", "ScoreboardHandler");
 		#endregion
 
 		c = factory.Create(gs, "Label", a, "RunsText", new Rect(-centerOffset, rbAndOutsY, 100f * UITools.SC(gs), 50f * UITools.SC(gs)), "0");
 		#region Stats that change constantly; R 0/H 3/E 0/RBI 5;
 		float adjust = 0;
-		if (textureSize >= 1.4 && textureSize <= 1.6)
+		if (screenScale >= 1.4 && screenScale <= 1.6)
 			adjust = -5f;
 		c = factory.Create(gs, "Label", a, "InningText", new Rect(0f, rbAndOutsY + (14f * UITools.SC(gs)) + adjust, 100f * UITools.SC(gs), 50f * UITools.SC(gs)), "0");
 		#endregion
@@ -102,7 +102,7 @@ public class SluggerUIGenScoreboard : BaseUIGen
 					continue;
 				if (l.name == "TimeText")
 				{
-					if (textureSize < 1.4f || textureSize > 1.6f)
+					if (screenScale < 1.4f || screenScale > 1.6f)
 						l.OverrideScale = 1.4f;
 					else
 						l.OverrideScale = 1;
@@ -124,11 +124,11 @@ public class SluggerUIGenScoreboard : BaseUIGen
 			widget.transform.localPosition = new Vector3(p.x, p.y, p.z - 1f);
 			widget.MakePixelPerfect();
 		}
-		GameObject screens = GameObject.Find("ScreenCards");
-		if (screens != null)
+		GameObject screenCards = GameObject.Find("ScreenCards");
+		if (screenCards != null)
 		{
-			screens.transform.parent = panel.transform;
-			screens.layer = LayerMask.NameToLayer("ScoreboardLayer");
+			screenCards.transform.parent = panel.transform;
+			screenCards.layer = LayerMask.NameToLayer("ScoreboardLayer");
 		}
 
 		return a;

@@ -71,7 +71,7 @@ public class SluggerUIGenSignUp : BaseUIGen
 
 		// 2 checkboxes;
 		float labelTargetX = width * 0.75f;
-		float boxTargetY = 0.7f * width;
+		float signUpButtonWidth = 0.7f * width;
 		float boxHeight  = GetButtonHeight(gs);
 		float labelTargetY = (yPos - 22f*scale);
 
@@ -100,7 +100,7 @@ public class SluggerUIGenSignUp : BaseUIGen
 			box.Set(false);
 
 		yPos = checkboxY - 14f*scale - GetButtonHeight(gs)/2f;	// counts for skews of boxes;
-		c = factory.Create(gs, "Button", a, "SignUpButton", new Rect(0f, yPos, boxTargetY, boxHeight), "Play Now!", "SignUpButtonHandler");
+		c = factory.Create(gs, "Button", a, "SignUpButton", new Rect(0f, yPos, signUpButtonWidth, boxHeight), "Play Now!", "SignUpButtonHandler");
 
 		string rules = "I have read and agree to the Privacy Policy and\nContest Rules of WELRATIXCardSlugger TM";
 		yPos -= (8f*scale + GetButtonHeight(gs)/2f);

@@ -46,23 +46,23 @@ public class SluggerUIGenTopBar : BaseUIGen
 			return null;
 
 		#region MICKEY CARD / LOGO;
-		float mickeySize = 59f;
-		float mickWidth = 59f;
+		float mickeyWidth = 59f;
+		float mickeyHeight = 59f;
 		if (scale > 1f)
 		{
-			mickeySize = 134f;
-			mickWidth = 135f;
+			mickeyWidth = 134f;
+			mickeyHeight = 135f;
 		}
 		if (scale >= 1.4f && scale <= 1.6f)
 		{
 			scale = 1.2f;	// need to do a little bit of padding;	
-			mickeySize = 59f * scale;
-			mickWidth = 59f * scale;
+			mickeyWidth = 59f * scale;
+			mickeyHeight = 59f * scale;
 		}
 
-		float mickAdjust = 2f * scale;	// a bit of a clip at the top;
-		float mickAdjust2 = 2f * scale;
-		c = factory.Create(gs, "Sprite", a, "MickeyCard", new Rect(-ScreenInfo.width / 2 + mickeySize/2f + mickAdjust, ScreenInfo.height / 2 - mickWidth / 2f - mickAdjust2, mickeySize, mickWidth), string.Empty, string.Empty, "GameLogo", Color.clear, UIWidget.Pivot.TopLeft);
+		float mickeyMarginX = 2f * scale;	// a bit of a clip at the top;
+		float mickeyMarginY = 2f * scale;
+		c = factory.Create(gs, "Sprite", a, "MickeyCard", new Rect(-ScreenInfo.width / 2 + mickeyWidth/2f + mickeyMarginX, ScreenInfo.height / 2 - mickeyHeight / 2f - mickeyMarginY, mickeyWidth, mickeyHeight), string.Empty, string.Empty, "GameLogo", Color.clear, UIWidget.Pivot.TopLeft);
 		#endregion
 
 
