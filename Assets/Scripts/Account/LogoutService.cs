@@ -32,15 +32,15 @@ public class LogoutService : BaseBehaviour
         Services.CardGame.CardGameUIHandler handler = gs.fact.GetInstance<Services.CardGame.CardGameUIHandler>();
         if (handler == null || !handler.CanLeaveGame(gs)) return;
 
-        Domain.CardGame.ICardGameUserService loginService = gs.fact.GetInstance<Domain.CardGame.ICardGameUserService>();
+        Domain.CardGame.ICardGameUserService userService = gs.fact.GetInstance<Domain.CardGame.ICardGameUserService>();
 
         IRepository<CardGameUser> rep = gs.repoFact
             .Find<CardGameUser>();
         
-        CardGameUser cardGameUser = rep.Load(loginService.LocalUserId);
+        CardGameUser cardGameUser = rep.Load(userService.LocalUserId);
         if (cardGameUser != null)
         {
-            cardGameUser.Id = loginService.LocalUserId;
+            cardGameUser.Id = userService.LocalUserId;
         }
 
         svc.ShowScreen(gs, "Login", false);

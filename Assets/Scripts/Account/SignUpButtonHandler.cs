@@ -54,18 +54,18 @@ public class SignUpButtonHandler : ScreenHandler
 
         GameObject parent = GetParent();
         string screenName = GetText("1ScreenNameInput");
-        string email = GetText("2EmailInput");
+        string networkId = GetText("2EmailInput");
         string passwordStr = GetText("3PasswordInput");
         string networkName = "PSA";
-        string emalStr = GetText("2EmailInput");
+        string email = GetText("2EmailInput");
         string over18 = string.Empty;
 
-        if (email != null) email = email.ToLower();
+        if (networkId != null) networkId = networkId.ToLower();
         Domain.CardGame.ICardGameUserService users = BaseBehaviour.gs.fact.GetInstance<Domain.CardGame.ICardGameUserService>();
         string err = users.ScreenNameError(BaseBehaviour.gs, screenName);
         if (string.IsNullOrEmpty(err)) err = users.PasswordError(BaseBehaviour.gs, passwordStr);
-        if (string.IsNullOrEmpty(err)) err = users.EmailError(BaseBehaviour.gs, emalStr);
-        if (string.IsNullOrEmpty(err)) err = users.NetworkIdError(BaseBehaviour.gs, email);
+        if (string.IsNullOrEmpty(err)) err = users.EmailError(BaseBehaviour.gs, email);
+        if (string.IsNullOrEmpty(err)) err = users.NetworkIdError(BaseBehaviour.gs, networkId);
 
         if (!string.IsNullOrEmpty(err))
         {
@@ -83,8 +83,8 @@ public class SignUpButtonHandler : ScreenHandler
         {
             var com = new Command();
             com.Name = CommandList.SignUp;
-            com.SetVar("email", emalStr);
-            com.SetVar("networkid", email);
+            com.SetVar("email", email);
+            com.SetVar("networkid", networkId);
             com.SetVar("networkname", networkName);
             com.SetVar("over18", over18);
             com.SetVar("password", passwordStr);

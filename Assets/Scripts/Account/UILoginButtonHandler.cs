@@ -30,9 +30,9 @@ public class UILoginButtonHandler : ScreenHandler
             {
                 if (BaseBehaviour.gs.fact != null)
                 {
-                    var lookupService = BaseBehaviour.gs.fact.GetInstance<ICardGameUserService>();
+                    var userService = BaseBehaviour.gs.fact.GetInstance<ICardGameUserService>();
                     var userRepo = BaseBehaviour.gs.repoFact.Find<CardGameUser>();
-                    var localUser = userRepo.Load(lookupService.LocalUserId); 
+                    var localUser = userRepo.Load(userService.LocalUserId); 
                     BaseBehaviour.gs.user = localUser;
                 }
             }

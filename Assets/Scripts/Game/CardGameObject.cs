@@ -22,8 +22,8 @@ public class CardGameObject {
             return;
         }
 
-        var scb = GameObject.Find("UIRootScoreboard");
-        var cardContainer = GameObjectUtils.FindChild(scb, "ScreenCards");
+        var scoreboard = GameObject.Find("UIRootScoreboard");
+        var cardContainer = GameObjectUtils.FindChild(scoreboard, "ScreenCards");
         if (cardContainer == null) {
             return;
         }
@@ -35,13 +35,13 @@ public class CardGameObject {
             rend.enabled = false;        
         }
 
-        var ars = gs.fact.GetInstance<IArtService>();
-        ars.DownloadArt(gs, url, OnDownload);
+        var artService = gs.fact.GetInstance<IArtService>();
+        artService.DownloadArt(gs, url, OnDownload);
         go.transform.localRotation = new Quaternion(0f, 180f, 0f, 0f);
 
-        var broken = GameObject.Find("Stadium");
-        if (broken != null) {
-            go.transform.localRotation = broken.transform.localRotation;
+        var stadium = GameObject.Find("Stadium");
+        if (stadium != null) {
+            go.transform.localRotation = stadium.transform.localRotation;
         }
 
         go.layer = LayerMask.NameToLayer("ScoreboardLayer");

@@ -24,13 +24,13 @@ public class CardImageHandler : BaseBehaviour {
             return;
         }
 
-        var ty = obj as Texture2D;
-        if (ty == null) {
+        var texture = obj as Texture2D;
+        if (texture == null) {
             return;
         }
 
-        width = ty.width;
-        height = ty.height;
+        width = texture.width;
+        height = texture.height;
 
         DownloadedObject = obj;
     	CurrShowCardTime = 0;
@@ -41,11 +41,11 @@ public class CardImageHandler : BaseBehaviour {
         RotationPerSecond = 1600;
 
         Url = url;
-        var card = UnityCardGameUIHandler.GetCardImage();
-        if (card == null) {
+        var cardImage = UnityCardGameUIHandler.GetCardImage();
+        if (cardImage == null) {
             return;
         }
-        card.transform.Rotate(new Vector3(0, 0, 1), RotationPerSecond * MaxShowCardTime);
+        cardImage.transform.Rotate(new Vector3(0, 0, 1), RotationPerSecond * MaxShowCardTime);
         
         var mask = UnityCardGameUIHandler.GetCardMask();
         if (mask != null) {

@@ -19,8 +19,8 @@ public class CardQuestionsHandler : ScreenHandler {
         var ss = gs.fact.GetInstance<IScreenService>();
         ss.RemoveAllScreens(gs, false, true);
 
-        var cgs = gs.fact.GetInstance<CardGameUIHandler>();
-        cgs.ShowClientUI(gs);
+        var uiHandler = gs.fact.GetInstance<CardGameUIHandler>();
+        uiHandler.ShowClientUI(gs);
     }
 
     void Update() {

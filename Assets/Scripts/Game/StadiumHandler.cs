@@ -44,9 +44,9 @@ public class StadiumHandler : BaseBehaviour
     public Rect BoundsToScreenRect(Bounds bounds)
     {
         var camera = Camera.main;
-        Vector3 cen = camera.WorldToScreenPoint(new Vector3(bounds.min.x, bounds.max.y, 0));
-        Vector3 extent = camera.WorldToScreenPoint(new Vector3(bounds.max.x, bounds.min.y, 0));
-        return new Rect(cen.x, ScreenInfo.height - cen.y, extent.x - cen.x, cen.y - extent.y);
+        Vector3 topLeft = camera.WorldToScreenPoint(new Vector3(bounds.min.x, bounds.max.y, 0));
+        Vector3 bottomRight = camera.WorldToScreenPoint(new Vector3(bounds.max.x, bounds.min.y, 0));
+        return new Rect(topLeft.x, ScreenInfo.height - topLeft.y, bottomRight.x - topLeft.x, topLeft.y - bottomRight.y);
     }
 
     public IEnumerator PlayAmbientSounds()

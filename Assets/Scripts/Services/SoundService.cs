@@ -3,7 +3,7 @@ using Domain;
 
 public class SoundService
 {
-    public const string SoundIsOnName = "SoundIsOff";
+    public const string SoundIsOffKey = "SoundIsOff";
 
     public SoundService()
 	{
@@ -22,7 +22,7 @@ public class SoundService
         if (fact == null) return;
         
         IStringRepository rep = fact.GetStringRepository();
-        rep.Save(SoundIsOnName, val.ToString());
+        rep.Save(SoundIsOffKey, val.ToString());
         if (val)
         {
             Services.IAudioService service = gs.fact.GetInstance<Services.IAudioService>();
@@ -36,7 +36,7 @@ public class SoundService
         if (fact == null) return true;
 
         IStringRepository rep = fact.GetStringRepository();
-        string str = rep.Load(SoundIsOnName);
+        string str = rep.Load(SoundIsOffKey);
         if (str != null && str.ToLower() == "true")
         {
             return true;

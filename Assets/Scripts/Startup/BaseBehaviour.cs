@@ -68,10 +68,10 @@ public class SetupClientService
         SetupPitcher pitcher = new SetupPitcher();
         pitcher.Setup(gs);
 
-        Domain.CardGame.ICardGameUserService logincommandservice = gs.fact.GetInstance<Domain.CardGame.ICardGameUserService>();
+        Domain.CardGame.ICardGameUserService userService = gs.fact.GetInstance<Domain.CardGame.ICardGameUserService>();
 
         IRepository<Domain.CardGame.CardGameUser> rep = gs.repoFact.Find<Domain.CardGame.CardGameUser>();
-        Domain.CardGame.CardGameUser user = rep.Load(logincommandservice.LocalUserId);
+        Domain.CardGame.CardGameUser user = rep.Load(userService.LocalUserId);
         
         gs.user = user;
 

@@ -55,8 +55,8 @@ public class UIDownloadTexture
 			}
 		}
 
-		Texture2D a = obj as Texture2D;
-		if (a == null || _gs == null || obj == null)
+		Texture2D texture = obj as Texture2D;
+		if (texture == null || _gs == null || obj == null)
 		{	// crap, bad texture!!!;
 			if (handler != null)
 				handler(gs, url, obj);
@@ -77,14 +77,14 @@ public class UIDownloadTexture
 		if (tex == null)
 		{
 			UIFactory fact = new UIFactory();
-			GameObject bike = fact.Create(gs, "Texture", parent, textureName, frame, string.Empty, string.Empty, string.Empty);
-			if (bike == null)
+			GameObject textureObj = fact.Create(gs, "Texture", parent, textureName, frame, string.Empty, string.Empty, string.Empty);
+			if (textureObj == null)
 			{	// something went horribly wrong;
 				if (handler != null)
 					handler(gs, url, obj);
 				return;
 			}
-			tex = bike.GetComponentInChildren<UITexture>();
+			tex = textureObj.GetComponentInChildren<UITexture>();
 			if (tex == null)
 			{	// yikes, not good;
 				if (handler != null)
@@ -99,7 +99,7 @@ public class UIDownloadTexture
 		tex.material = newMat;
 		if (newMat.mainTexture != null)
 			UnityEngine.Object.Destroy(newMat.mainTexture);
-		newMat.mainTexture = (Texture)a;
+		newMat.mainTexture = texture;
 
 		// fix depth;
 		Vector3 pos = tex.transform.localPosition;

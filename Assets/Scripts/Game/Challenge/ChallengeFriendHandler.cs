@@ -45,13 +45,13 @@ public class ChallengeFriendHandler : ScreenHandler {
         }
         gameName += " Game";
 
-        var sluggerHandler = gs.fact.GetInstance<Domain.CardGame.ICardGameService>() as Services.Slugger.SluggerCardGameService;
-        homeruns = sluggerHandler.GetCount(gs, game, "HomeRun");
-        points = sluggerHandler.GetCount(gs, game, "Points");
-        runs = sluggerHandler.GetCount(gs, game, "Runs");
-        hits = sluggerHandler.GetCount(gs, game, "Hits");
-        battingAvg = sluggerHandler.GetBattingAverage(gs, game);
-        sluggingPct = sluggerHandler.GetSluggingPercent(gs, game);
+        var sluggerService = gs.fact.GetInstance<Domain.CardGame.ICardGameService>() as Services.Slugger.SluggerCardGameService;
+        homeruns = sluggerService.GetCount(gs, game, "HomeRun");
+        points = sluggerService.GetCount(gs, game, "Points");
+        runs = sluggerService.GetCount(gs, game, "Runs");
+        hits = sluggerService.GetCount(gs, game, "Hits");
+        battingAvg = sluggerService.GetBattingAverage(gs, game);
+        sluggingPct = sluggerService.GetSluggingPercent(gs, game);
 
         SetText("PointsTxt", string.Empty + Common.StrUtils.PrintCommaValue(points));
         SetText("RunzTxt", string.Empty + runs);
@@ -60,13 +60,13 @@ public class ChallengeFriendHandler : ScreenHandler {
         SetText("BattingAverageTxt", string.Empty + Common.StrUtils.ShowDecimalPlaces(battingAvg, 3));
         SetText("SluggingPercentTxt", string.Empty + Common.StrUtils.ShowDecimalPlaces(sluggingPct, 3));
 
-        var cs = gs.fact.GetInstance<Services.CardGame.CardGameUIHandler>();
-        cs.ShowClientUI(gs);
+        var uiHandler = gs.fact.GetInstance<Services.CardGame.CardGameUIHandler>();
+        uiHandler.ShowClientUI(gs);
     }
 
     public void OnClick() {
-        var em = GetText("EmailInput");
-        if (string.IsNullOrEmpty(em)) {
+        var recipient = GetText("EmailInput");
+        if (string.IsNullOrEmpty(recipient)) {
             SetText("ErrorText", "Please enter Email or Screen Name");
             return;
         }
@@ -74,7 +74,7 @@ public class ChallengeFriendHandler : ScreenHandler {
         var command = new Domain.Command();
         command.Name = Common.CommandList.ChallengeFriend;
         command.SetVar("sender", gs.user.Name);
-        command.SetVar("recipient", em);
+        command.SetVar("recipient", recipient);
 
         command.SetVar("gametypename", gameName);
         command.SetVar("points", points.ToString());
