@@ -14,7 +14,7 @@ public class ResultImageHandler : BaseBehaviour
 	private bool showingImage = false;
 	private UISprite _spriteCont;
 	private float startWidth = 10;
-	private float endWidth = (float)ScreenInfo.width*1.2f;
+	private float endWidth = ScreenInfo.width*1.2f;
 	private float aspectRatio = 1f;
 
 	private void Start()

@@ -214,7 +214,7 @@ public class ScreenCardHandler : BaseBehaviour
 				                                   cgo.go.transform.localPosition.z);
 				
 				cgo.moveTime += elapsed;
-				float percent = (float)1.0f*cgo.moveTime/moveTime;
+				float percent = 1.0f*cgo.moveTime/moveTime;
 				if (percent > 1.0f) {
 					percent = 1.0f;
 				}

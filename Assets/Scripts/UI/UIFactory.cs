@@ -310,7 +310,7 @@ public class UIFactory
 		label.supportEncoding = false; // this TRULY screws up ordinary strings.
 		if( shrinkHeight > 0f && font.size > 0 )
 		{
-			float fscalar = shrinkHeight / (float)label.font.size;
+			float fscalar = shrinkHeight / label.font.size;
 			
 			// Note all the weird caveats below -- by setting the overrideScale on the label, we
 			// turn off any default behavior, INCLUDING shrinking. So if we're positioned in the 

@@ -470,7 +470,7 @@ public class UIScrollingPopupList : BaseBehaviour
                 lbl.font = font;
                 lbl.text = isLocalized && Localization.instance != null ? Localization.instance.Get(s) : s;
                 lbl.color = textColor;
-                lbl.cachedTransform.localPosition = new Vector3(-popupwidth / 2 + padding.x + (float)popuphalfwidth, y, 0.1f);
+                lbl.cachedTransform.localPosition = new Vector3(-popupwidth / 2 + padding.x + popuphalfwidth, y, 0.1f);
 
                 //Support Text that are longer than limit of the popup boxsize
                 lbl.shrinkToFit = true;

@@ -36,7 +36,6 @@ public class SluggerGenUIList : GenUIList
 		AddGenItem (dict, "OverlayAd", "Default None");
 		AddGenItem (dict, "Loading", "Default None");
 		AddGenItem (dict, "NewGame", "Default Select Game");
-		AddGenItem (dict, "Loading", "Default None");
 		AddGenItem (dict, "Help", "Default");
 		AddGenItem (dict, "HowToPlay", "Default");
 		AddGenItem (dict, "MainMenu", "Default Blank");

@@ -46,7 +46,6 @@ public class SluggerUIGenLeaderboardSubcategories : BaseUIGen {
     // By default the buttons are 107 x 50 pixels.
     // Theoretically, we should multiple by sc, but that would only work for
     // iPhone 6S Plus which is 1.625, since the original phones are 1.5 and 1.0.
-    //   https://docs.unity3d.com/ScriptReference/UIRoot-scalingStyle.html
     float buttonX = 0f;
     float buttonWidth = 107f;
     float buttonHeight = 50f;

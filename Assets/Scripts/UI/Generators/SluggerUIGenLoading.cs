@@ -30,7 +30,7 @@ public class SluggerUIGenLoading : BaseUIGen {
     UISprite spr = GameObjectUtils.GetComponentNamed<UISprite>(uiObj, "Background");
     if (spr != null) {
       spr.transform.localScale = new Vector3(
-          (float)ScreenInfo.width, (float)ScreenInfo.height, 1f);
+          ScreenInfo.width, ScreenInfo.height, 1f);
       spr.transform.localPosition = new Vector3(
           0f, 0f, spr.transform.localPosition.z);
       spr.spriteName = "WhiteBar";
@@ -43,7 +43,7 @@ public class SluggerUIGenLoading : BaseUIGen {
     float sc = UITools.SC(gs);
     float adBannerHeight = 45f * sc;
     obj = factory.Create(gs, "Texture", uiObj, "AdHolder",
-        new Rect(0f, adBannerHeight / 2.0f, (float)ScreenInfo.width,
+        new Rect(0f, adBannerHeight / 2.0f, ScreenInfo.width,
             ScreenInfo.height - adBannerHeight), string.Empty, string.Empty, string.Empty);
     UITexture tex = GameObjectUtils.GetComponentNamed<UITexture>(obj, string.Empty);
     if (tex != null) {
@@ -64,7 +64,7 @@ public class SluggerUIGenLoading : BaseUIGen {
     float t = -ScreenInfo.height / 2 + adBannerHeight / 2f;
 
     obj = factory.Create(gs, "Label", uiObj, "LoadingText",
-        new Rect(0f, t, (float)ScreenInfo.width - 5f * sc, 40f),
+        new Rect(0f, t, ScreenInfo.width - 5f * sc, 40f),
         "One moment while the game loads...", string.Empty, string.Empty, Color.black,
         UIWidget.Pivot.Center, string.Empty, gs.settings.Find("UIHeaderFontName"));
     UILabel lbl = GameObjectUtils.GetComponentNamed<UILabel>(obj, string.Empty);

@@ -77,7 +77,7 @@ public class SluggerUIGenLogin : BaseUIGen {
     UILabel lblStatus = GameObjectUtils.GetComponentNamed<UILabel>(obj, "StatusText");
     if (lblStatus != null) {
       lblStatus.OverrideScale = 0.65f;
-      lblStatus.color = new Color(1f, 0.5f, 0.5f, 1.0f);
+      lblStatus.color = UITools.ErrorColor;
       lblStatus.MakePixelPerfect();
     }
 

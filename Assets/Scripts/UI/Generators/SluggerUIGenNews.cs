@@ -43,7 +43,6 @@ public class SluggerUIGenNews : BaseUIGen {
     // By default the buttons are 107 x 50 pixels.
     // Theoretically, we should multiple by sc, but that would only work for
     // iPhone 6S Plus which is 1.625, since the original phones are 1.5 and 1.0.
-    //   https://docs.unity3d.com/ScriptReference/UIRoot-scalingStyle.html
     float btnX = 0f;
     float btnWidth = 107f;
     float btnHeight = 50f;
