@@ -17,10 +17,10 @@ public class ClientArtService : IArtService
     {
         ClientGameState clgs = gs as ClientGameState;
         if (clgs == null) return;
-        clgs.StartCoroutine(DownloadArt2(gs, url, handler));
+        clgs.StartCoroutine(DownloadArtCoroutine(gs, url, handler));
     }
 
-    public IEnumerator DownloadArt2(GameState gs, string url, OnDownloadHandler handler)
+    public IEnumerator DownloadArtCoroutine(GameState gs, string url, OnDownloadHandler handler)
     {
         WWW www = null;
 

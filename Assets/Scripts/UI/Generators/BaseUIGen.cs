@@ -98,12 +98,12 @@ public class BaseUIGen
 		float topBarHeight = GetTopUIBarHeight (gs);
 		// The height of the panel (plus padding).
 		float sh = ScreenInfo.height;
-		float cardGame = (sh / 2) - topBarHeight - ph;
+		float availableHalfHeight = (sh / 2) - topBarHeight - ph;
 		float uiHeight = height / 2.0f;
 		float shift = 0.0f;
 		
-		if (uiHeight > cardGame) {
-			shift = (cardGame - uiHeight);
+		if (uiHeight > availableHalfHeight) {
+			shift = (availableHalfHeight - uiHeight);
 		}
 		
 		return shift;
@@ -313,9 +313,9 @@ public class BaseUIGen
 
 	public virtual float GetScreenButtonScale (GameState gs)
 	{
-		if (ScreenInfo.height >= 959) {
+		if (ScreenInfo.height >= UITools.BigScreenMinHeight) {
 			return 2;
-		} else if (ScreenInfo.width >= 440 && ScreenInfo.height >= 760) {
+		} else if (ScreenInfo.width >= UITools.MidWidth && ScreenInfo.height >= UITools.MidHeight) {
 			return 2;
 		}
 
