@@ -159,15 +159,15 @@ public class ScoreboardHandler : ScreenHandler
 		if (parentObj == null) {
 			return;
 		}
-		UISprite root = GameObjectUtils.GetComponentNamed<UISprite>(parentObj, "Background");
-		if (root == null) {
+		UISprite background = GameObjectUtils.GetComponentNamed<UISprite>(parentObj, "Background");
+		if (background == null) {
 			return;
 		}
 
 		BaseUIGen util = new BaseUIGen();
 		float topHeight = util.GetTopUIBarHeight(gs) - 5*UITools.SC(gs);
 		topHeight = 0;
-		shiftHeight = (int)(ScreenInfo.height/2 - topHeight - root.transform.localPosition.y - (root.transform.localScale.y/2));
+		shiftHeight = (int)(ScreenInfo.height/2 - topHeight - background.transform.localPosition.y - (background.transform.localScale.y/2));
 	}
 
 	public void ShiftUp()

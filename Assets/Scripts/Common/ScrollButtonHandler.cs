@@ -16,12 +16,12 @@ public class ScrollButtonHandler : BaseBehaviour
 
 	private void OnClick()
 	{
-		GameObject childObj = null;
+		GameObject panelObj = null;
 		if (transform.parent == null) {
 			return;
 		}
-		childObj = transform.parent.gameObject;
-		if (childObj == null) {
+		panelObj = transform.parent.gameObject;
+		if (panelObj == null) {
 			return;
 		}
 		if (string.IsNullOrEmpty(name)) {
@@ -47,10 +47,10 @@ public class ScrollButtonHandler : BaseBehaviour
 
 		// Since the draggable panel is on a different object as the widgets we need to go
 		// up a level (actually, finds child doesn't seem to work and go down...)
-		if (childObj.transform.parent != null) {
-			childObj = childObj.transform.parent.gameObject;
+		if (panelObj.transform.parent != null) {
+			panelObj = panelObj.transform.parent.gameObject;
 		}
-		UIDraggablePanel uidp = GameObjectUtils.GetComponentNamed<UIDraggablePanel>(childObj, string.Empty);
+		UIDraggablePanel uidp = GameObjectUtils.GetComponentNamed<UIDraggablePanel>(panelObj, string.Empty);
 		if (uidp == null) {
 			return;
 		}

@@ -18,10 +18,10 @@ public class SetupPitcher
 			innerCamera.depth = 30;
 		}
 		if (pitcher != null) {
-			Animator go = pitcher.GetComponent<Animator> ();
-			if (go != null) {
-				go.speed = 0;
-				go.ForceStateNormalizedTime (0);
+			Animator animator = pitcher.GetComponent<Animator> ();
+			if (animator != null) {
+				animator.speed = 0;
+				animator.ForceStateNormalizedTime (0);
 			}
 			float newX = pitcher.transform.position.x;
 			float newY = pitcher.transform.position.y;

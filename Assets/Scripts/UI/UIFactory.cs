@@ -991,16 +991,15 @@ public class UIFactory
 
 		// Find the parent panel as our getPanel function fails otherwise.
 
-		UnityEngine.GameObject go3;
-		go3 = go;
+		UnityEngine.GameObject parentPanelObj = go;
 
 	    for(int i = 0; i < 3; i++)
 		{
-			if( go3 != null && go3.transform != null && go3.transform.parent != null && go3.transform.parent.gameObject != null )
-				go3 = go3.transform.parent.gameObject; 
+			if( parentPanelObj != null && parentPanelObj.transform != null && parentPanelObj.transform.parent != null && parentPanelObj.transform.parent.gameObject != null )
+				parentPanelObj = parentPanelObj.transform.parent.gameObject; 
 		}
 		
-		uiPopup.parentObject = go3;		
+		uiPopup.parentObject = parentPanelObj;		
 		
 		uiPopup.textColor = color;
 		uiPopup.popupwidth = (int)rect.width;
@@ -1107,9 +1106,9 @@ public class UIFactory
 		if( addAudioListener )
 			uiCamera.gameObject.AddComponent<UnityEngine.AudioListener>();
 		
-		UICamera cam0 = uiCamera.gameObject.AddComponent<UICamera>();
+		UICamera uiCam = uiCamera.gameObject.AddComponent<UICamera>();
 		uiCamera.clearFlags = UnityEngine.CameraClearFlags.Depth;
-		cam0.allowMultiTouch = true;
+		uiCam.allowMultiTouch = true;
 		
 		// Make all our ui elements anchored to the camera, which make them show up on the screen
 		
