@@ -23,7 +23,7 @@ namespace Domain
             
             Type type = obj.GetType();
             PropertyInfo p = type.GetProperty(IdName);
-            if (p != null)
+            if (p != null && p.CanRead)
             {
                 object val = p.GetValue(obj, null);
                 if (val != null)

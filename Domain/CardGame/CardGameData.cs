@@ -45,6 +45,7 @@ namespace Domain.CardGame
 
         public double AnswerSeconds
         {
+            get { return mAnswerSeconds; }
             set { mAnswerSeconds = value; }
         }
 

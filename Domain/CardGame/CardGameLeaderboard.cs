@@ -23,8 +23,8 @@ namespace Domain.CardGame
         public virtual int Id { get { return mId; } set { mId = value; } }
         public virtual int CardLeaderboardTypeId { get { return mCardLeaderboardTypeId; } set { mCardLeaderboardTypeId = value; } }
         public virtual int CardGameTypeId { get { return mCardGameTypeId; } set { mCardGameTypeId = value; } }
-        public virtual string AdvertiserId { set { mAdvertiserId = value; } }
-        public virtual string AdvertiserName { set { mAdvertiserName = value; } }
-        public virtual string AdvertisementURL { set { mAdvertisementURL = value ; } }
+        public virtual string AdvertiserId { get { return mAdvertiserId; } set { mAdvertiserId = value; } }
+        public virtual string AdvertiserName { get { return mAdvertiserName; } set { mAdvertiserName = value; } }
+        public virtual string AdvertisementURL { get { return mAdvertisementURL; } set { mAdvertisementURL = value ; } }
     }
 }

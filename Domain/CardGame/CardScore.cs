@@ -16,16 +16,19 @@ namespace Domain.CardGame
 
         public string Reason
         {
+            get { return mReason; }
             set { mReason = value; }
         }
 
         public int BasePoints
         {
+            get { return mBasePoints; }
             set { mBasePoints = value; }
         }
 
         public int Count
         {
+            get { return mCount; }
             set { mCount = value; }
         }
 
@@ -33,6 +36,7 @@ namespace Domain.CardGame
 
         public int CardScoreTypeId
         {
+            get { return mCardScoreTypeId; }
             set { mCardScoreTypeId = value; }
         }
     }
