@@ -75,9 +75,11 @@ namespace CardSlugger.Tests
         {
             using (Game game = new Game(false))
             {
-                string[] shows = game.Play("wait 0.5\ntype 1EmailInput casey@example.com\nclick ForgotPasswordButton\ntype 1EmailInput nobody\nclick ForgotPasswordButton\n");
+                string[] shows = game.Play("wait 0.5\ntype 1EmailInput casey@example.com\nclick ForgotPasswordButton\ntype 1EmailInput nobody\nclick ForgotPasswordButton\n"
+                    + "type 1EmailInput casey+sox@example.com\nclick ForgotPasswordButton\n");
 
-                Assert.Contains("OpenURL: http://www.garverio.com/games/Password?e=casey@example.com\n", shows[0]);
+                Assert.Contains("OpenURL: http://www.garverio.com/games/Password?e=casey%40example.com\n", shows[0]);
+                Assert.Contains("OpenURL: http://www.garverio.com/games/Password?e=casey%2Bsox%40example.com\n", shows[0]);   // the page reads the same address
                 Assert.Contains("OpenURL: http://www.garverio.com/games/Password\n", shows[0]);
             }
         }

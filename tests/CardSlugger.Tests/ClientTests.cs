@@ -20,6 +20,7 @@ namespace CardSlugger.Tests
                 string printed = Game.Printed(() => new UIGen().CreateUIScreens(gs));
 
                 Assert.DoesNotContain("invalid class name", printed);
+                Assert.Equal(0.75, GameObject.Find("UIRootChallengeFriend").GetComponentNamed<UILabel>("MyScoresText").OverrideScale);   // the scores header is sized as the rows
                 Assert.Equal("LoginButtonBG", GameObject.Find("UIRootLogin").FindChild("LoginButton").GetComponent<UIButton>().tweenTarget.name);   // the button's background takes its hover and press colours
 
                 foreach (string screen in new SluggerGenUIList().GetGenList(gs).Keys)

@@ -96,6 +96,8 @@ namespace CardSlugger.Tests
                 Assert.Contains("HomeRuns0: Home Runs: 1", shown);
                 Assert.Contains("BattingAvg0: Batting Avg.: 0.250", shown);
                 Assert.DoesNotContain("Name2", shown);
+                UnityEngine.GameObject list = UnityEngine.GameObject.Find("UIRootCompletedGames");
+                Assert.Equal(list.FindChild("Name0").transform.localPosition.x, list.FindChild("Name1").transform.localPosition.x);   // each row's name starts where the first does
             }
         }
 

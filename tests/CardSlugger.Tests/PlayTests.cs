@@ -55,6 +55,10 @@ namespace CardSlugger.Tests
                 UnityCardGameUIHandler handler = (UnityCardGameUIHandler)BaseBehaviour.gs.fact.GetInstance<Services.CardGame.CardGameUIHandler>();
                 handler.OnDownload(BaseBehaviour.gs, ClientCommandService.BaseURI + "/i/m/earlier.png", new Texture2D(100, 140));   // an earlier card's image comes late
                 Assert.Contains("button PitchButton", game.Run("wait 0.3\nshow\n")[1]);       // still ready to pitch
+
+                Material material = UnityCardGameUIHandler.GetCardImage().material;
+                game.Run("click PitchButton\nwait 1.5\n");
+                Assert.True(material == null, "the last card's material is let go when the next card's image comes");
             }
         }
 

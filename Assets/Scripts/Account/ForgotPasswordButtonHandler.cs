@@ -21,7 +21,7 @@ public class ForgotPasswordButtonHandler : ScreenHandler {
         var service = gs.fact.GetInstance<ICardGameUserService>();
         var err = service.EmailError(gs, email);
         if (string.IsNullOrEmpty(err)) {
-            url = url + "?e=" + email;
+            url = url + "?e=" + System.Uri.EscapeDataString(email);
         }
 
         Application.OpenURL(url);

@@ -145,6 +145,7 @@ public class CompletedGamesScreenHandler : PageScreenHandler {
 
             j++;
             textYcurr = textTopY - heightPerText * j;
+            textX = PanelRect.x;
         }
 
         ShowPrevNextButtons();

@@ -571,6 +571,10 @@ public class UnityCardGameUIHandler : CardGameUIHandler
                 yield break;
             }
 
+            if (uit.mainTexture != null)
+            {
+                Texture.Destroy(uit.mainTexture);
+            }
             uit.mainTexture = null;
             int tt = 6;
             for (int t = 0; t < tt; t++)

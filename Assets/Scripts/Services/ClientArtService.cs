@@ -47,6 +47,8 @@ public class ClientArtService : IArtService
             else
             {
                 Debug.Log("DLERROR: " + www.error + " -- " + url);
+                www.Dispose();
+                www = null;
             }
         }
         catch (Exception e)

@@ -20,6 +20,7 @@ public class ClientAudioService : Services.IAudioService
 
         if (service.GetSoundIsOff(gs)) return false;
 
+        audioSource.volume = volume;
         audioSource.Play();
         return true;
     }

@@ -50,6 +50,8 @@ public class UIDownloadTexture
 				if (t.mainTexture != null)
 					UnityEngine.Object.Destroy(t.mainTexture);
 				t.mainTexture = null;
+				if (t.material != null)
+					UnityEngine.Object.Destroy(t.material);
 				t.material = null;
 				t.MakePixelPerfect();
 			}

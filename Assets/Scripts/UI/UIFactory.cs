@@ -1184,7 +1184,7 @@ public class UIFactory
 			                  string.Empty, background, color, UIWidget.Pivot.Center, atlas, font, ++depth ); 
 		}
 		
-		if( bg == null )
+		if( bg == null && !string.IsNullOrEmpty(background) )
 			return null; 
 
 		// Create the tiled background with the checkboard in it, as a child of the panel. 

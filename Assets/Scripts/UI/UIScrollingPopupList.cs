@@ -229,6 +229,14 @@ public class UIScrollingPopupList : BaseBehaviour
         }
         else
         {
+            if (parentObject != null)
+            {
+                var panel = parentObject.GetComponentInChildren<UIDraggablePanel>();
+                if (panel != null)
+                {
+                    panel.Press(isPressed);
+                }
+            }
             var endPressPos = UICamera.currentTouch.pos;
             if ((endPressPos - startPressPos).magnitude < 5f) 
             {
@@ -398,7 +406,7 @@ public class UIScrollingPopupList : BaseBehaviour
     // When the popup list is activated
     void OnClick()
     {
-        if (mChild == null && atlas != null && font != null && items.Count > 0)
+        if (mChild == null && atlas != null && font != null && items.Count > 0 && parentObject != null)
         {
             mLabelList.Clear();
             CloseAllPanels(transform.gameObject);
@@ -425,6 +433,7 @@ public class UIScrollingPopupList : BaseBehaviour
             if (myTrans == null || myTrans.parent == null) return;
             int popuphalfwidth = popupwidth / 2;
             Rect popupRect = new Rect(popuphalfwidth, -listHeight / 2 - 20, popupwidth, listHeight);
+            Destroy(mChild);
             mChild = factory.Create(gs, "ScrollPanel", myTrans.parent.gameObject, "Dropdown", popupRect, string.Empty, string.Empty, "vertical " + gs.settings.Find("UIDropdownBackgroundName") + " None", new Color(), UIWidget.Pivot.Center, string.Empty, string.Empty);
 
             if (parentObject != null)

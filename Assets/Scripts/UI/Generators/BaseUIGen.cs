@@ -152,11 +152,11 @@ public class BaseUIGen
 		
 		for (int i = 0; i < socialNetworks.Length; i++) {
 			string network = socialNetworks [i];
-			clickHandler = network + "ButtonHandler";
+			string handler = string.IsNullOrEmpty (clickHandler) ? network + "ButtonHandler" : clickHandler;
 			
 			nextButton = uiFact.Create (gs, "Button", go, network + "Button",
 			                        	new Rect (x, height, width, buttonHeight),
-			                        	string.Empty, clickHandler,
+			                        	string.Empty, handler,
 			                        	network + "Button");
 			
 			if (nextButton == null) {
@@ -330,7 +330,7 @@ public class BaseUIGen
 		float x = 0;
 		
 		// Each new button goes below the ones already added.
-		float y = uiHeight / 2.0f - this.GetPanelTopHeight (gs) - height + 15 * UITools.SC (gs) - this.NumButtons * (height + 5) - GetPanelYShift(gs, uiHeight);
+		float y = uiHeight / 2.0f - this.GetPanelTopHeight (gs) - height + 15 * UITools.SC (gs) - this.NumButtons * (height + 5) + GetPanelYShift(gs, uiHeight);
 
 		this.NumButtons++;
 		

@@ -92,7 +92,7 @@ public class SluggerUIGenChallengeFriend : BaseUIGen {
       "",
       "",
       "WhiteBar");
-    UILabel myScoresLabel = GameObjectUtils.GetComponentNamed<UILabel>(go, "MyScores");
+    UILabel myScoresLabel = GameObjectUtils.GetComponentNamed<UILabel>(go, "MyScoresText");
     if (myScoresLabel != null) {
       myScoresLabel.OverrideScale = 0.75;
       myScoresLabel.MakePixelPerfect();

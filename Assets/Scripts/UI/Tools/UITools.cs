@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Domain;
 
@@ -207,7 +208,8 @@ public class UITools
         for (int i = 0;i < 4; i++)
         {
             cs[i] = -1f;
-            float.TryParse(vals[i], out cs[i]);
+            if (!float.TryParse(vals[i], NumberStyles.Float, CultureInfo.InvariantCulture, out cs[i]))
+                return Color.white;
             if (cs[i] < 0f || cs[i] > 1f)
                 return Color.white;
 
