@@ -73,7 +73,7 @@ namespace Services {
                 || settings.Find("Env") == "Dev" || settings.Find("Env") == "Test") {
                 RefreshMinutes = 20;
             }
-            if (_instance == null) {
+            if (_instance == null || LastRefreshTime < DateTime.UtcNow.AddMinutes(-RefreshMinutes)) {
                 _instance = null;
                 LastRefreshTime = DateTime.UtcNow;
                 GameData ret = LoadGameData(repoFact);

@@ -89,8 +89,9 @@ namespace Services
             {
                 typelist = System.Reflection.Assembly.GetAssembly(this.GetType()).GetExportedTypes();
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Console.WriteLine("Game setup types failed to load: " + e.Message);
             }
             if (typelist == null) return null;
             Type found = null;
@@ -109,8 +110,9 @@ namespace Services
                 {
                     obj = Activator.CreateInstance(found) as SetupService;
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    Console.WriteLine("Game setup " + setupTypeName + " failed: " + e.Message);
                 }
             }
             return obj;

@@ -43,7 +43,8 @@ namespace Services.CardGame
                             }
                         }
                     }
-                    catch (Exception) {
+                    catch (Exception e) {
+                        gs.Dispatch("Log", "Global leaderboards failed to load: " + e.Message);
                     }
                     if (_globalLeaderboards == null) {
                         _globalLeaderboards = new List<UserLeaderboard>();
@@ -51,8 +52,8 @@ namespace Services.CardGame
                 }
                 catch (Exception) {
                 }
+                return _globalLeaderboards;
             }
-            return _globalLeaderboards;
         }
 
         public virtual UserLeaderboard GetGlobalLeaderboard(GameState gs, int id) {
@@ -78,7 +79,7 @@ namespace Services.CardGame
             if (gs == null || gs.user == null || gs.repoFact == null || string.IsNullOrEmpty(userId)) {
                 return null;
             }
-            if (gs.leaderboards != null) {
+            if (gs.leaderboards != null && userId == gs.user.Id) {
                 return gs.leaderboards;
             }
             IList<UserLeaderboard> lboards = null;
@@ -225,6 +226,11 @@ namespace Services.CardGame
                             double curScore = localLboard.Score;
                             if (oldScore > 0 && curScore > oldScore && lt.IsPerGameType) {
                                 pbUpdated = true;
+                            }
+                            // The client's leaders (the server would cache its leaders before these boards are saved):
+                            var glboard = gs.IsServer ? null : GetGlobalLeaderboard(gs, cgl.Id);
+                            if (glboard != null && curScore > oldScore && curScore > glboard.Score) {
+                                globalUpdated = true;
                             }
                         }                        
                     }

@@ -197,6 +197,56 @@ namespace CardSlugger.Tests
             boards.SetGlobalLeaderboards(gs, new List<UserLeaderboard> { new UserLeaderboard { LeaderboardId = 119, Score = 500 } });
             Assert.Equal(500, boards.GetGlobalLeaderboard(gs, 119).Score);
         }
+
+        [Fact]
+        public void AnotherUsersLeaderboardsAreTheirsNotTheCachedOnes()
+        {
+            RulesGameState gs = new RulesGameState(false);
+            ICardGameLeaderboardService boards = gs.fact.GetInstance<ICardGameLeaderboardService>();
+            gs.repoFact.Find<UserLeaderboard>().Save(new UserLeaderboard { Id = "u2x119y0", UserId = "u2", LeaderboardId = 119, Score = 700 });
+
+            Assert.Empty(boards.GetUserLeaderboard(gs, "u1"));
+            Assert.Equal(700, Assert.Single(boards.GetUserLeaderboard(gs, "u2")).Score);
+        }
+
+        [Fact]
+        public void BeatingTheLeaderPlaysTheOverallBestSound()
+        {
+            RulesGameState gs = new RulesGameState(false);
+            HeardSounds sounds = new HeardSounds();
+            gs.fact.Inject<IAudioService>(sounds);
+            ICardGameLeaderboardService boards = gs.fact.GetInstance<ICardGameLeaderboardService>();
+            boards.SetGlobalLeaderboards(gs, new List<UserLeaderboard> { new UserLeaderboard { LeaderboardId = 119, Score = 100 } });
+            gs.Play(1, 10);
+            gs.game.GameIsOver = true;
+
+            boards.UpdateLeaderboardsAfterGame(gs, gs.game);
+            Assert.Equal(new[] { "NewOverallBest" }, sounds.Played);
+        }
+
+        private class HeardSounds : IAudioService
+        {
+            public List<string> Played = new List<string>();
+            public bool PlaySound(GameState gs, string name, int times = 1, float volume = 1f) { Played.Add(name); return true; }
+            public void PreloadAudio(GameState gs) { }
+            public object GetAudioObject(GameState gs, string name) { return null; }
+            public void StopAllAudio(GameState gs) { }
+        }
+    }
+
+    public class GameDataServiceTests
+    {
+        [Fact]
+        public void GameDataIsReloadedAfterTheRefreshMinutes()
+        {
+            RulesGameState gs = new RulesGameState(true);
+            GameDataService<CardGameData> service = (GameDataService<CardGameData>)gs.fact.GetInstance<IGameDataService>();
+            GameData first = service.GetGameData(gs.fact, gs.repoFact, gs.settings);
+
+            Assert.Same(first, service.GetGameData(gs.fact, gs.repoFact, gs.settings));
+            service.LastRefreshTime = System.DateTime.UtcNow.AddMinutes(-service.RefreshMinutes - 1);
+            Assert.NotSame(first, service.GetGameData(gs.fact, gs.repoFact, gs.settings));
+        }
     }
 
     public class ClientCommandServiceTests
