@@ -103,16 +103,28 @@ namespace CardSlugger.Tests
         /// </summary>
         public string[] PlayCard(int right)
         {
-            string shown = Run("wait 1\nclick PitchButton\nwait 1.5\nshow\n")[1];
+            string shown = Until(Run("wait 1\nclick PitchButton\nwait 1.5\nshow\n")[1], s => s.Contains("button AnswerButton0"));
             string all = shown;
             for (int q = 0; q < 4 && shown.Contains("button AnswerButton0"); q++)
             {
                 int correct = int.Parse(Regex.Match(shown, @"button AnswerButton(\d): \(C\)").Groups[1].Value);
+                string question = Regex.Match(shown, @"CategoryText: [^\n]*\n").Value;
                 shown = Run("click AnswerButton" + (q < right ? correct : (correct + 1) % 4) + "\nwait 1.2\nshow\n")[1];
+                shown = Until(shown, s => !s.Contains(question));   // the answer's result has given way
                 all += "---\n" + shown;
                 if (q == 0 && right == 0) break;
             }
             return (all + "---\n" + Run("wait 0.5\nshow\n")[1]).Split("---\n");
+        }
+
+        /// <summary>
+        /// Lets the game run on a tenth of a second at a time, ten seconds at most, until what it shows passes the check:
+        /// the show that passed, else the last one.
+        /// </summary>
+        public string Until(string shown, Func<string, bool> check)
+        {
+            for (int i = 0; i < 100 && !check(shown); i++) shown = Run("wait 0.1\nshow\n")[1];
+            return shown;
         }
 
         public string StartGame(string gameType)
